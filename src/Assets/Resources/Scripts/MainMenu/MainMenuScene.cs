@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class MainMenuScene : MonoBehaviour
+{
+    public MainMenuSceneMission[] missions;
+
+    public GameObject unlockObj;
+
+    public GameObject lockObj;
+
+    public GameObject unlockTargetInfoObj;
+
+    public Vector3 unlockCondition;
+
+    public virtual void UnlockOrLock(int sceneNum, MainMenuManager mainMenuManager)
+    {
+        if (sceneNum != 0)
+        {
+            string missionFinishGrade;
+            missionFinishGrade = PlayerInformation.sceneDatas[(int)unlockCondition.x].missionFinishGrade;
+            if (!(UnityBuiltins.parseInt(missionFinishGrade[(int)unlockCondition.y].ToString()) < unlockCondition.z))
+            {
+                UnlockScene();
+            }
+            else
+            {
+                if (!mainMenuManager.stopUnlock) ShowUnLockTargetInfo();
+                mainMenuManager.stopUnlock = true;
+            }
+        }
+
+        string missionFinishGrade2;
+        missionFinishGrade2 = PlayerInformation.sceneDatas[sceneNum].missionFinishGrade;
+        if (!string.IsNullOrEmpty(missionFinishGrade2))
+        {
+            bool noFinishFlag;
+            noFinishFlag = true;
+            int i;
+            for (i = 0; i < missionFinishGrade2.Length; i++)
+                if (noFinishFlag)
+                {
+                    if (UnityBuiltins.parseInt(missionFinishGrade2[i].ToString()) != 0)
+                        missions[i].Unlock(UnityBuiltins.parseInt(missionFinishGrade2[i].ToString()), TimeFormat.TimeFormatTo_mm_ss_ms(PlayerInformation.sceneDatas[sceneNum].bestTime[i]), sceneNum, i);
+                    else
+                    {
+                        noFinishFlag = false;
+                        missions[i].Unlock(0, TimeFormat.TimeFormatTo_mm_ss_ms(PlayerInformation.sceneDatas[sceneNum].bestTime[i]), sceneNum, i);
+                    }
+                }
+                else if (missions[i])
+                    missions[i].Lock();
+        }
+    }
+
+    public virtual void UnlockScene()
+    {
+        unlockObj.SetActive(true);
+        lockObj.SetActive(false);
+    }
+
+    public virtual void ShowUnLockTargetInfo()
+    {
+        unlockTargetInfoObj.SetActive(true);
+    }
+}

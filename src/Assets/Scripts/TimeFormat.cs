@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TimeFormat : MonoBehaviour {
+
+
+	
+	
+	public static string TimeFormatTo_mm_ss_ms(float t){
+		string timeElapsedToString = t.ToString ("f2");
+		string ms = timeElapsedToString.Remove(0, timeElapsedToString.Length - 2);		
+		string sec = timeElapsedToString.Remove(timeElapsedToString.Length - 3);
+		int _sec =int.Parse(sec);
+		int _minute =_sec/60;
+		_sec %=60;
+		sec = _sec.ToString();
+		if(sec.Length == 1)
+			sec = "0" + sec;
+		return _minute + ":" + sec+"."+ms;	
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class BeHitSmokeEffect : MonoBehaviour
+{
+	public int modeNum;
+
+	public virtual void Start()
+	{
+		if (modeNum == 1) StartSmoke1();
+	}
+
+	public virtual void StartSmoke()
+	{
+		const int a = 1;
+		var particleSystem = base.particleSystem;
+		var startColor = base.particleSystem.startColor;
+		float a2;
+		startColor.a = a2 = a;
+		Color startColor3;
+		particleSystem.startColor = startColor3 = startColor;
+		if (IsInvoking("PlaySmoke") == false)
+		{
+			base.particleSystem.Play();
+			InvokeRepeating("PlaySmoke", 0.02f, 0.02f);
+		}
+	}
+
+	public virtual void PlaySmoke()
+	{
+		float a2 = Mathf.Clamp(base.particleSystem.startColor.a - 0.1f * Time.deltaTime, 0.1f, 1f);
+		var particleSystem = base.particleSystem;
+		var startColor = base.particleSystem.startColor;
+		float a4;
+		startColor.a = a4 = a2;
+		Color startColor3;
+		particleSystem.startColor = startColor3 = startColor;
+	}
+
+	public virtual void StartSmoke1()
+	{
+		var a = 1;
+		var particleSystem = base.particleSystem;
+		var startColor = base.particleSystem.startColor;
+		float a2;
+		startColor.a = a2 = a;
+		Color startColor3;
+		particleSystem.startColor = startColor3 = startColor;
+		if (IsInvoking("PlaySmoke1") == false)
+		{
+			base.particleSystem.Play();
+			InvokeRepeating("PlaySmoke1", 0.02f, 0.02f);
+		}
+	}
+
+	public virtual void PlaySmoke1()
+	{
+		float a2 = base.particleSystem.startColor.a - 0.1f * Time.deltaTime;
+		var particleSystem = base.particleSystem;
+		var startColor = base.particleSystem.startColor;
+		float a4;
+		startColor.a = a4 = a2;
+		Color startColor3;
+		particleSystem.startColor = startColor3 = startColor;
+		if (base.particleSystem.startColor.a <= 0.01f)
+		{
+			base.particleSystem.Stop();
+			Destroy(base.gameObject, 3f);
+			CancelInvoke("PlaySmoke1");
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

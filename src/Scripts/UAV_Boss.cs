@@ -1,0 +1,247 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class UAV_Boss : MonoBehaviour
+{
+	public int uavColor;
+
+	public BossInvisibleOrVisible bossInvisibleOrVisible;
+
+	public Transform uavFather;
+
+	public Transform turretNode;
+
+	public Transform firePoint;
+
+	public TargetLock targetLock;
+
+	public GameObject bullet_Prefab;
+
+	public float muzzleVelocity;
+
+	public Transform target;
+
+	public Transform moveTarget;
+
+	public bool discoverEnemy;
+
+	public bool reloading;
+
+	private WarplaneControler warplaneControler;
+
+	private int randomValue;
+
+	public int moveSpeed;
+
+	public Transform uavBody;
+
+	public float rotateSpeed;
+
+	public Laser laser;
+
+	private bool lookAtPosition;
+
+	private Vector3 pointPosition;
+
+	public bool startMove;
+
+	private float targetDistance;
+
+	public virtual void Start()
+	{
+		warplaneControler = GameObject.FindWithTag("Player").GetComponent<WarplaneControler>();
+		target = warplaneControler.transform;
+		moveTarget = warplaneControler.warPlane.uavFollowPoint;
+		if (uavColor == 1)
+		{
+			firePoint = transform;
+		}
+		else
+		{
+			InvokeRepeating("MoveSpeedControl", 1, 1);
+		}
+	}
+
+	public virtual void Reset()
+	{
+		discoverEnemy = false;
+		lookAtPosition = false;
+		CancelInvoke("Reload");
+		reloading = false;
+		targetLock.Reset();
+		CancelInvoke("RandomValue");
+	}
+
+	public virtual void Active()
+	{
+		int num = UnityEngine.Random.Range(-39, 40);
+		Vector3 localPosition = transform.localPosition;
+		num = (int)(localPosition.x = num);
+		transform.localPosition = localPosition;
+		int num2 = UnityEngine.Random.Range(-39, 40);
+		Vector3 localPosition2 = transform.localPosition;
+		num2 = (int)(localPosition2.y = num2);
+		transform.localPosition = localPosition2;
+		startMove = true;
+		discoverEnemy = true;
+		bossInvisibleOrVisible.Show();
+		InvokeRepeating("RandomValue", 0.1f, 0.1f);
+	}
+
+	public virtual void Stop()
+	{
+		discoverEnemy = false;
+		CancelInvoke("RandomValue");
+	}
+
+	public virtual void Update()
+	{
+		if (!discoverEnemy)
+		{
+			return;
+		}
+		Move();
+		AimAtTarget();
+		if (!reloading)
+		{
+			reloading = true;
+			if (uavColor == 0)
+			{
+				Invoke("OpenFire", UnityEngine.Random.Range(3f, 4f));
+			}
+			else
+			{
+				if (uavColor == 1)
+				{
+					InvokeRepeating("BodyRotate", 0.02f, 0.02f);
+					Invoke("OpenFire", UnityEngine.Random.Range(10f, 12f));
+					return;
+				}
+
+				if (uavColor == 2)
+				{
+					pointPosition = target.position;
+					lookAtPosition = true;
+					Invoke("LaunchLaser", UnityEngine.Random.Range(3f, 4f));
+				}
+			}
+		}
+	}
+
+	public virtual void AimAtTarget()
+	{
+		if (!lookAtPosition)
+		{
+			turretNode.rotation = Quaternion.LookRotation(target.position - turretNode.position);
+		}
+		else
+		{
+			turretNode.rotation = Quaternion.LookRotation(pointPosition - turretNode.position);
+		}
+	}
+
+	public virtual void LaunchLaser()
+	{
+		firePoint.LookAt(target);
+		laser.LaunchLaser();
+		Invoke("Reload", 9);
+	}
+
+	public virtual void OpenFire()
+	{
+		Vector3 vector = TrajectoryComputation();
+		if (vector != Vector3.zero)
+		{
+			if (uavColor == 0)
+			{
+				GameObject gameObject = (GameObject)Instantiate(bullet_Prefab, firePoint.position, firePoint.rotation);
+				gameObject.transform.LookAt(vector);
+				gameObject.rigidbody.velocity = gameObject.transform.TransformDirection(0, 0, muzzleVelocity);
+				Invoke("Reload", 2);
+			}
+			else if (uavColor == 1)
+			{
+				startMove = false;
+				transform.parent = null;
+				rigidbody.isKinematic = false;
+				transform.LookAt(vector);
+				rigidbody.velocity = transform.TransformDirection(0, 0, muzzleVelocity);
+			}
+		}
+		else
+		{
+			Invoke("OpenFire", 0.1f);
+		}
+	}
+
+	public virtual void Reload()
+	{
+		reloading = false;
+		lookAtPosition = false;
+	}
+
+	public virtual void RandomValue()
+	{
+		randomValue = UnityEngine.Random.Range(-10, 11);
+	}
+
+	public virtual void Move()
+	{
+		if (startMove)
+		{
+			uavFather.Translate(new Vector3(0, 0, (warplaneControler.speed + (float)moveSpeed) / 3.6f * Time.deltaTime));
+			uavFather.rotation = Quaternion.Slerp(uavFather.rotation, Quaternion.LookRotation(moveTarget.position - uavFather.position), Time.deltaTime * 5);
+		}
+	}
+
+	public virtual void MoveSpeedControl()
+	{
+		targetDistance = Vector3.Distance(target.position, uavFather.position);
+		if (targetDistance <= 500)
+		{
+			if (targetDistance >= 300)
+			{
+				moveSpeed = 0;
+			}
+			else
+			{
+				moveSpeed = 50;
+			}
+		}
+		else
+		{
+			moveSpeed = -50;
+		}
+	}
+
+	public virtual void BodyRotate()
+	{
+		uavBody.Rotate(new Vector3(0, Time.deltaTime * rotateSpeed, 0));
+		rotateSpeed += 10 * Time.deltaTime;
+	}
+
+	public virtual Vector3 TrajectoryComputation()
+	{
+		Vector3 result = Vector3.zero;
+		Vector3 vector = firePoint.position - target.position;
+		Vector3 vector2 = target.TransformDirection(Vector3.forward);
+		float num = Vector3.Angle(vector, vector2);
+		float magnitude = vector.magnitude;
+		float num2 = 1 - Mathf.Pow(muzzleVelocity / (warplaneControler.speed / 3.6f), 2);
+		float num3 = -(2 * magnitude * Mathf.Cos(num * ((float)Math.PI / 180)));
+		float num4 = magnitude * magnitude;
+		float num5 = num3 * num3 - 4 * num2 * num4;
+		if (!(num5 < 0))
+		{
+			float num6 = (0f - num3 - Mathf.Sqrt(num3 * num3 - 4 * num2 * num4)) / (2 * num2);
+			result = target.position + vector2 * num6;
+		}
+		return result;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

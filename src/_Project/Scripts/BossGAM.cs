@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class BossGAM : MonoBehaviour {
+    public Transform firePoint;
+}
