@@ -97,7 +97,7 @@ public partial class BossLaser : MonoBehaviour {
             if (!rotationLock) {
                 RotationLock();
 
-                laser.LaunchLaser(RotationUnlock);
+                laser.LaunchLaser(new CompilerGenerated.di(RotationUnlock));
             }
         } else {
             if(!dontAim)

@@ -150,7 +150,7 @@ public class WarPlane : MonoBehaviour {	//飛機的中樞控制
             
             System.GC.Collect();
             
-            blackWall.ActiveBlackWall( WarplaneReset );
+            blackWall.ActiveBlackWall( new CompilerGenerated.di(WarplaneReset) );
 		}
 		else{
 			gameScore.ShootDownEnemyPlane();

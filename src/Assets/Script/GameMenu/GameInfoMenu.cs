@@ -9,7 +9,7 @@ public class GameInfoMenu : MonoBehaviour {
 		PlayerInformation.showGameName = true;
 		InvokeRepeating("Largen",0.03f,0.03f);
 		yield return new WaitForSeconds(2);
-		blackWall.ActiveBlackWall(Hide);
+		blackWall.ActiveBlackWall(new CompilerGenerated.di(Hide));
 	}
 	
 public void Largen(){

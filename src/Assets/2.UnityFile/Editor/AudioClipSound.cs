@@ -1,0 +1,10 @@
+public enum AudioClipSound
+{
+	None,
+	BackORClose,
+	Button,
+	HightLightMapButton,
+	MainmenuButton,
+	MmenuFlyin,
+	OpenGarage
+}

@@ -1,0 +1,6 @@
+public enum ButtonEffect
+{
+	None,
+	OutOn,
+	OnOut
+}

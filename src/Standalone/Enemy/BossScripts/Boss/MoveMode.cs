@@ -1,0 +1,7 @@
+public enum MoveMode
+{
+	LineMove,
+	RandomMove,
+	Fixed,
+	PathMove
+}

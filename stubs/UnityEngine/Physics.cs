@@ -1,0 +1,182 @@
+// Stand-in for Unity's physics (Collider, Rigidbody, Physics.Raycast, trigger messages) without a physics
+// engine: colliders are boxes (centre and size in local space) bounded axis-aligned in the world.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+
+        public Rigidbody attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody r = t.GetComponent<Rigidbody>();
+                    if (r) return r;
+                }
+                return null;
+            }
+        }
+        internal bool Live { get { return this && enabled && gameObject.activeInHierarchy && !gameObject.isPrefab; } }
+
+        public void WorldBounds(out Vector3 min, out Vector3 max)
+        {
+            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            max = -min;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+                Vector3 w = transform.TransformPoint(corner);
+                min = Vector3.Min(min, w); max = Vector3.Max(max, w);
+            }
+        }
+
+        internal bool RayHit(Ray ray, float maxDistance, out float distance)
+        {
+            Vector3 min, max;
+            WorldBounds(out min, out max);
+            float t0 = 0f, t1 = maxDistance;
+            for (int a = 0; a < 3; a++)
+            {
+                float o = ray.origin[a], d = ray.direction[a];
+                if (Math.Abs(d) < 1e-9f)
+                {
+                    if (o < min[a] || o > max[a]) { distance = 0; return false; }
+                    continue;
+                }
+                float ta = (min[a] - o) / d, tb = (max[a] - o) / d;
+                if (ta > tb) { float s = ta; ta = tb; tb = s; }
+                t0 = Math.Max(t0, ta); t1 = Math.Min(t1, tb);
+                if (t0 > t1) { distance = 0; return false; }
+            }
+            distance = t0;
+            return true;
+        }
+
+        internal static bool Overlap(Collider a, Collider b)
+        {
+            Vector3 amin, amax, bmin, bmax;
+            a.WorldBounds(out amin, out amax);
+            b.WorldBounds(out bmin, out bmax);
+            return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
+        }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        public bool isKinematic;
+        public bool useGravity;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider;
+        public Vector3 point;
+        public float distance;
+        public Transform transform { get { return collider ? collider.transform : null; } }
+    }
+
+    public static class Physics
+    {
+        static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        internal static void Reset() { touching.Clear(); }
+
+        static List<Collider> LiveColliders()
+        {
+            List<Collider> l = new List<Collider>();
+            foreach (GameObject g in Engine.SceneObjects())
+                if (g.activeInHierarchy)
+                    foreach (Component c in g.components)
+                        if (c is Collider && ((Collider)c).Live) l.Add((Collider)c);
+            return l;
+        }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider c in LiveColliders())
+            {
+                float d;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.RayHit(ray, distance, out d)) continue;
+                hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
+        {
+            RaycastHit[] all = RaycastAll(ray, distance, layerMask);
+            hit = all.Length > 0 ? all[0] : new RaycastHit();
+            return all.Length > 0;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, -1); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
+        {
+            return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
+        {
+            RaycastHit hit;
+            return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+        }
+
+        // One physics step: rigidbodies move by their velocity, then trigger enter/exit messages go out.
+        internal static void Simulate()
+        {
+            foreach (GameObject g in Engine.SceneObjects())
+                if (g.activeInHierarchy)
+                {
+                    Rigidbody r = g.GetComponent<Rigidbody>();
+                    if (r && !r.isKinematic && r.velocity != Vector3.zero) r.transform.position += r.velocity * Time.deltaTime;
+                }
+            List<Collider> cs = LiveColliders();
+            HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+            for (int i = 0; i < cs.Count; i++)
+                for (int j = i + 1; j < cs.Count; j++)
+                {
+                    Collider a = cs[i], b = cs[j];
+                    if (!a.isTrigger && !b.isTrigger) continue;
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (ra == null && rb == null) continue;
+                    if (ra != null && ra == rb) continue;
+                    if (Collider.Overlap(a, b)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
+                }
+            List<KeyValuePair<Collider, Collider>> exits = new List<KeyValuePair<Collider, Collider>>();
+            foreach (KeyValuePair<Collider, Collider> p in touching)
+                if (!now.Contains(p) && p.Key.Live && p.Value.Live) exits.Add(p);
+            List<KeyValuePair<Collider, Collider>> enters = new List<KeyValuePair<Collider, Collider>>();
+            foreach (KeyValuePair<Collider, Collider> p in now) if (!touching.Contains(p)) enters.Add(p);
+            touching = now;
+            foreach (KeyValuePair<Collider, Collider> p in enters) Send(p, "OnTriggerEnter");
+            foreach (KeyValuePair<Collider, Collider> p in exits) Send(p, "OnTriggerExit");
+        }
+
+        static void Send(KeyValuePair<Collider, Collider> p, string message)
+        {
+            SendTo(p.Key, p.Value, message);
+            SendTo(p.Value, p.Key, message);
+        }
+        static void SendTo(Collider self, Collider other, string message)
+        {
+            if (!self || !other) return;
+            Rigidbody r = self.attachedRigidbody;
+            List<GameObject> targets = new List<GameObject> { self.gameObject };
+            if (r && r.gameObject != self.gameObject) targets.Add(r.gameObject);
+            foreach (GameObject g in targets)
+                foreach (Component c in g.components.ToArray())
+                    if (c is MonoBehaviour && c && g.activeInHierarchy) Engine.Call(c, message, other);
+        }
+    }
+}
