@@ -33,7 +33,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
             objects.Clear(); levelBuilders.Clear(); levelOrder.Clear(); pendingAwake.Clear();
             destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); pendingLevel = null;
-            Time.Reset(); Input.Reset(); Physics.Reset(); Application.Reset(); Camera.Reset();
+            Time.Reset(); Input.Reset(); Physics.Reset(); Application.Reset(); Camera.Reset(); AudioSource.playedAtPoint.Clear();
             LevelLoaded = null;
         }
 
@@ -374,8 +374,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static Action<string> Logged;
+        public static List<Exception> exceptions = new List<Exception>();
         public static void Log(object message) { if (Logged != null) Logged(Convert.ToString(message)); }
-        public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
+        public static void LogException(Exception e) { exceptions.Add(e); Console.Error.WriteLine("Exception: " + e); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
