@@ -9,6 +9,7 @@ public static partial class Levels
     public const int ButtonLayer = 8;
     static List<KeyValuePair<string, Func<string>>> watches = new List<KeyValuePair<string, Func<string>>>();
     static int cell;
+    static Vector3 screenOrigin;
 
     public static void Register()
     {
@@ -25,6 +26,7 @@ public static partial class Levels
     {
         watches.Clear();
         cell = 0;
+        screenOrigin = Vector3.zero;
     }
 
     public static IEnumerable<KeyValuePair<string, Func<string>>> Watches() { return watches.ToArray(); }
@@ -61,7 +63,7 @@ public static partial class Levels
     {
         int k = cell++;
         GameObject g = Obj(name, parent);
-        g.transform.position = new Vector3(-44 + (k % 12) * 8, 28 - (k / 12) * 8, 10);
+        g.transform.position = screenOrigin + new Vector3(-44 + (k % 12) * 8, 28 - (k / 12) * 8, 10);
         g.layer = ButtonLayer;
         Collider c = g.AddComponent<Collider>();
         c.size = new Vector3(4, 4, 1);

@@ -44,7 +44,7 @@ public static partial class Levels
         new[] { new[] { 4, 4, 0 } },
     };
     static readonly SceneMissionInfo[] MissionData = {
-        Mission(0, 60, 75, 90, 10000), Mission(1, 6, 4, 2, 12000), Mission(2, 3, 0, 0, 15000), Mission(3, 700, 600, 500, 15000),
+        Mission(0, 30, 45, 60, 10000), Mission(1, 6, 4, 2, 12000), Mission(2, 3, 0, 0, 15000), Mission(3, 700, 600, 500, 15000),
         Mission(0, 55, 70, 85, 20000), Mission(1, 8, 6, 4, 20000),
         Mission(0, 50, 65, 80, 30000), Mission(2, 4, 0, 0, 40000), Mission(3, 750, 650, 550, 40000), Mission(1, 8, 6, 4, 45000),
         Mission(4, 0, 0, 0, 100000),
@@ -315,8 +315,4 @@ public static partial class Levels
         return b;
     }
 
-    static void BuildMission(int sceneIndex)
-    {
-        MakeCamera("Camera", "MainCamera", false);
-    }
 }

@@ -77,6 +77,9 @@ namespace UnityScript.Lang
 
         public static implicit operator Array(System.Array a) { return new Array(a); }
 
+        // UnityScript's Array holds nulls.
+        protected override void OnValidate(object value) { }
+
         public int length { get { return InnerList.Count; } }
         public object this[int i] { get { return InnerList[i]; } set { InnerList[i] = value; } }
         public void Add(object o) { InnerList.Add(o); }
