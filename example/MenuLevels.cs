@@ -38,19 +38,21 @@ public static partial class Levels
     }
 
     // Each mission: { sceneType, level index (sceneIndex), route }
+    // Route 0 of a level is the clean race course, route 1 the combat course (for the boss level: Boss, Boss1).
     public static readonly int[][][] MapMissions = {
-        new[] { new[] { 0, 0, 0 }, new[] { 1, 0, 1 }, new[] { 2, 1, 0 }, new[] { 3, 0, 0 }, new[] { 0, 1, 1 }, new[] { 1, 0, 1 } },
-        new[] { new[] { 0, 2, 0 }, new[] { 2, 3, 0 }, new[] { 3, 2, 0 }, new[] { 1, 3, 1 } },
+        new[] { new[] { 0, 0, 0 }, new[] { 1, 0, 1 }, new[] { 2, 1, 1 }, new[] { 3, 0, 0 }, new[] { 0, 1, 0 }, new[] { 1, 0, 1 } },
+        new[] { new[] { 0, 2, 0 }, new[] { 2, 3, 1 }, new[] { 3, 2, 0 }, new[] { 1, 3, 1 } },
         new[] { new[] { 4, 4, 0 } },
+        new[] { new[] { 4, 4, 1 } },
     };
     static readonly SceneMissionInfo[] MissionData = {
         Mission(0, 30, 45, 60, 10000), Mission(1, 6, 4, 2, 12000), Mission(2, 3, 0, 0, 15000), Mission(3, 700, 600, 500, 15000),
         Mission(0, 55, 70, 85, 20000), Mission(1, 8, 6, 4, 20000),
         Mission(0, 50, 65, 80, 30000), Mission(2, 4, 0, 0, 40000), Mission(3, 750, 650, 550, 40000), Mission(1, 8, 6, 4, 45000),
-        Mission(4, 0, 0, 0, 100000),
+        Mission(4, 0, 0, 0, 100000), Mission(4, 0, 0, 0, 120000),
     };
     // Scene unlock conditions: (scene, mission, cup needed)
-    static readonly Vector3[] UnlockConditions = { Vector3.zero, new Vector3(0, 5, 1), new Vector3(1, 3, 1) };
+    static readonly Vector3[] UnlockConditions = { Vector3.zero, new Vector3(0, 5, 1), new Vector3(1, 3, 1), new Vector3(2, 0, 1) };
 
     public static readonly WarplanesInfo[] Planes = {
         Plane("F-86", "1,100KM/H", 2, 1.5f, 2, 1), Plane("F-18", "1,900KM/H", 2.5f, 2.5f, 2.5f, 2),
@@ -155,7 +157,7 @@ public static partial class Levels
 
             // the map button of the scene, on the bottom row of the screen
             GameObject button = Obj("MapScene" + (s + 1), scene.unlockObj.transform);
-            button.transform.position = new Vector3(-30 + s * 30, -26, 30);
+            button.transform.position = new Vector3(-36 + s * 24, -26, 30);
             button.tag = "GameScene";
             button.layer = ButtonLayer;
             button.AddComponent<Collider>().size = new Vector3(8, 6, 1);

@@ -53,8 +53,22 @@ public static partial class Levels
         sceneManager.routes = new Route[2];
         for (int r = 0; r < sceneManager.routes.Length; r++)
             sceneManager.routes[r] = BuildRoute(r, sceneIndex, miniCheckPoint, sceneManager);
+        LevelKit kit = new LevelKit { sceneManager = sceneManager, uiCamera = uiCam, explosion = explosion, missile = missile, miniCheckPoint = miniCheckPoint };
+        for (int r = 0; r < sceneManager.routes.Length; r++)
+        {
+            if (sceneIndex == 4) BuildBoss(sceneManager.routes[r], r, kit);
+            else if (r == 1) BuildCombat(sceneManager.routes[r], sceneIndex, kit);
+        }
         BuildDecor(sceneManager, missile);
         WatchMission(sceneManager, uiManager);
+    }
+
+    // What the combat and boss builders share: the level's managers and common prefabs.
+    public class LevelKit
+    {
+        public SceneManager sceneManager;
+        public Camera uiCamera;
+        public GameObject explosion, missile, miniCheckPoint;
     }
 
     static void WatchMission(SceneManager sceneManager, UIManager uiManager)
@@ -419,6 +433,7 @@ public static partial class Levels
             Obj("EndPath 1", t, 0, 0, CourseLength + 300).transform,
             Obj("EndPath 2", t, 200, 50, CourseLength + 900).transform,
             Obj("EndPath 3", t, 600, 100, CourseLength + 1500).transform };
+        route.endPath.isTToV = true;
 
         if (r == 0)
         {
@@ -480,6 +495,18 @@ public static partial class Levels
         MaxHeightLimitWall limit = ceiling.AddComponent<MaxHeightLimitWall>();
         limit.sceneManager = sceneManager;
         limit.warningHeight = 900;
+        // the path tools: a path recorder flying a curve, and a patrol path kept reversed and without empty nodes
+        MakePath maker = Obj("PathMaker", d, 0, 300, -3000).AddComponent<MakePath>();
+        maker.pathPointRoot = Obj("RecordedPoints", maker.transform).transform;
+        maker.pathPoint_Prefab = Engine.Prefab(Obj("PathPoint", null));
+        maker.pathPointName = "Point";
+        maker.rotateAngle = 10;
+        maker.right = true;
+        maker.path = Obj("RecordedPath", d).AddComponent<Path>();
+        maker.path.pathNode = new Transform[0];
+        Path patrol = Obj("PatrolPath", d).AddComponent<Path>();
+        patrol.pathNode = new[] { Obj("Patrol 1", d, 0, 200, 500).transform, null, Obj("Patrol 2", d, 300, 200, 1500).transform, Obj("Patrol 3", d, 0, 200, 2500).transform };
+        patrol.isReverse = patrol.showPath = true;
         GameObject ambience = Obj("Ambience", d);
         ambience.AddComponent<AudioSource>();
         ambience.AddComponent<AudioControl>();
