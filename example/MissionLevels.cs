@@ -404,7 +404,7 @@ public static partial class Levels
         route.gams = new GAM[0]; route.aags = new AAG[0]; route.uavs = new UAV[0];
         route.gates = new Gate[0]; route.equipments = new Equipment[0]; route.trains = new Trains[0];
 
-        GameObject startPoint = Obj("StartPoint", t, 0, 0, 150);
+        GameObject startPoint = Obj("StartPoint", t, 0, 0, 100);
         startPoint.tag = "StartPoint";
         CheckPoint start = startPoint.AddComponent<CheckPoint>();
         start.checkPointInfo = Font("Start info", startPoint.transform, "START");
