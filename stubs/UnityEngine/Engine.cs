@@ -30,7 +30,8 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) g.destroyed = true;
+            foreach (GameObject g in objects.ToArray())
+                if (g && g.transform.parent == null) DestroyNow(g);
             objects.Clear(); levelBuilders.Clear(); levelOrder.Clear(); pendingAwake.Clear();
             destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); pendingLevel = null;
             Time.Reset(); Input.Reset(); Physics.Reset(); Application.Reset(); Camera.Reset(); AudioSource.playedAtPoint.Clear();

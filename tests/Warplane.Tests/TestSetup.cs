@@ -14,6 +14,13 @@ static class TestSetup
         PlayerInformation.sceneNum = PlayerInformation.sceneMissionNum = PlayerInformation.missionNum = 0;
         PlayerInformation.warplanes = "0111111";
         MissionInfo.sceneMissionInfos = null;
+        PlayerInformation.bgm = PlayerInformation.effectSound = PlayerInformation.bloomEffect = 0;
+        PlayerInformation.theLastMissionNum = PlayerInformation.theLastSceneMissionNum = PlayerInformation.goldCupCount = 0;
+        PlayerInformation.setGoldCupCount = PlayerInformation.isTouchControl = false;
+        PlayerInformation.SetUsingWarplane(0);
+        GoogleIABEventListener.BuyedMoney1 = GoogleIABEventListener.BuyedMoney2 = false;
+        GoogleIABEventListener.BuyedMoney3 = GoogleIABEventListener.BuyedMoney4 = false;
+        GoogleIAB.requested.Clear();
         return path;
     }
 }
