@@ -105,7 +105,7 @@ public class MissionJobTests : System.IDisposable
         Assert.Same(cp1, Plane.checkPoint);
         Assert.Equal(200, Plane.checkPointInitialSpeed);
         Assert.False(cp1.GetComponentInChildren<Collider>().enabled);
-        Assert.True(Obj("CheckPoints").GetComponentsInChildren<MiniCheckPointState>().Any(m => m.texture1.activeSelf));
+        Assert.Contains(Obj("CheckPoints").GetComponentsInChildren<MiniCheckPointState>(), m => m.texture1.activeSelf);
         SceneCompletion bar = The<SceneCompletion>();
         Assert.True(bar.nowDistance < bar.maxDistance * 0.8f);
         Run("wait 8");
