@@ -224,7 +224,8 @@ public static partial class Levels
         m.missileTrail = Obj("MissileTrail", g.transform).transform;
         m.missileTrail.gameObject.AddComponent<Animation>();
         m.explosion_Prefab = explosion;
-        GameObject hit = Obj("MissileCollider", g.transform);
+        // the collider sits three levels down the missile, where RadarSystem_AI looks for its Missile
+        GameObject hit = Obj("MissileCollider", Obj("MissileModel", Obj("MissileBody", g.transform).transform).transform);
         hit.tag = "Missile";
         m.missileCollider = hit.AddComponent<Collider>();
         m.missileCollider.isTrigger = true;
@@ -304,8 +305,8 @@ public static partial class Levels
         plane.radarSystem.warPlane = plane;
         Collider radarZone = radar.AddComponent<Collider>();
         radarZone.isTrigger = true;
-        radarZone.center = new Vector3(0, 0, 700);
-        radarZone.size = new Vector3(300, 300, 1400);
+        radarZone.center = new Vector3(0, 0, 350);
+        radarZone.size = new Vector3(300, 300, 700);
 
         GameObject rig = Obj("CameraControl", t, 0, 3, -20);
         CameraControl cameraControl = rig.AddComponent<CameraControl>();
@@ -354,7 +355,6 @@ public static partial class Levels
         dieBox.isTrigger = true;
         dieBox.size = new Vector3(2, 2, 8);
         GameObject friction = Obj("FrictionCollider", c);
-        friction.tag = "Warplane";
         friction.AddComponent<AudioSource>();
         FrictionCollider rub = friction.AddComponent<FrictionCollider>();
         rub.warPlane = plane;
@@ -363,7 +363,7 @@ public static partial class Levels
         wings.isTrigger = true;
         wings.size = new Vector3(14, 1, 4);
         plane.frictionColliders = new[] { rub };
-        plane.blackWall = Wall("PlaneBlackWall", t, 0.5f);
+        plane.blackWall = Wall("PlaneBlackWall", camObj.transform, 0.5f);
         return Engine.Prefab(g);
     }
 

@@ -317,6 +317,7 @@ namespace UnityEngine
             if (!g) return;
             bool live = Live(g);
             foreach (Transform c in g.transform.children.ToArray()) DestroyNow(c.gameObject);
+            if (live) Camera.RendererDestroyed(g);
             foreach (Component c in g.components.ToArray())
             {
                 if (live && c is MonoBehaviour)

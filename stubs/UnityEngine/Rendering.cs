@@ -89,6 +89,16 @@ namespace UnityEngine
                 g.SendMessage(vis ? "OnBecameVisible" : "OnBecameInvisible");
             }
         }
+
+        // A renderer destroyed while seen is no longer seen: its scripts get OnBecameInvisible, as when disabled.
+        internal static void RendererDestroyed(GameObject g)
+        {
+            Renderer r = g.GetComponent<Renderer>();
+            bool was;
+            if (!r || !seen.TryGetValue(r, out was)) return;
+            seen.Remove(r);
+            if (was) g.SendMessage("OnBecameInvisible");
+        }
     }
 
     public static class TransformExtensions
