@@ -53,7 +53,7 @@ public static partial class Levels
 
         // the ground defences
         route.aags = new[] {
-            MakeAAG(c, "AAG 1", -110, -60, 1650), MakeAAG(c, "AAG 2", 110, -60, 1900), MakeAAG(c, "AAG 3", -100, -50, 2450) };
+            MakeAAG(c, "AAG 1", -110, -60, 1650, 1), MakeAAG(c, "AAG 2", 110, -60, 1900, 1), MakeAAG(c, "AAG 3", -100, -50, 2450, 2) };
         route.gams = new[] { MakeGAM(c, "GAM 1", 120, -50, 2050) };
         MakeGAM2(c, "GAM2 1", -150, 40, 1900);
         MakeAirMine(c, "AirMine 1", 20, 0, 1350);
@@ -63,11 +63,11 @@ public static partial class Levels
         route.uavs = new[] { MakeUAV(c, "UAV 1", 0, -60, 1700), MakeUAV(c, "UAV 2", 1, 60, 1650), MakeUAV(c, "UAV 3", 2, 0, 1750) };
         UAVTrigger uavIn = Obj("UAVTrigger", c.t, 0, 0, 1300).AddComponent<UAVTrigger>();
         uavIn.uavs = route.uavs;
-        Zone(uavIn.gameObject, Vector3.zero, new Vector3(300, 160, 20));
+        Zone(uavIn.gameObject, new Vector3(0, 40, 0), new Vector3(300, 240, 20));
         UAVTrigger uavOut = Obj("UAVTrigger end", c.t, 0, 0, 2900).AddComponent<UAVTrigger>();
         uavOut.isEndTrigger = true;
         uavOut.uavs = route.uavs;
-        Zone(uavOut.gameObject, Vector3.zero, new Vector3(300, 160, 20));
+        Zone(uavOut.gameObject, new Vector3(0, 40, 0), new Vector3(300, 240, 20));
         MakeSpareUAV(c, "UAV spare", 0, 2200);
 
         route.trains = new[] { MakeTrain(c, "Train", 125, -100, 1850) };
@@ -237,8 +237,9 @@ public static partial class Levels
         return e;
     }
 
-    // An anti-aircraft gun: the plane entering its zone makes it fire flak at the points ahead on the course.
-    static AAG MakeAAG(Combat c, string name, float x, float y, float z)
+    // An anti-aircraft gun: the plane entering its zone makes it fire flak at the points ahead on the course;
+    // with two zones (far and near) it fires as the plane comes into each.
+    static AAG MakeAAG(Combat c, string name, float x, float y, float z, int zones)
     {
         Rock(c, name + " rock", x, y - 10, z, 16);
         GameObject g = Obj(name, c.t, x, y, z);
@@ -254,9 +255,8 @@ public static partial class Levels
         aag.aag_Gun.buttle_Prefab = c.flak;
         aag.aag_Gun.fireEffect_Prefab = c.kit.explosion;
         aag.targets = new[] { Obj(name + " aim 1", c.t, 0, 0, z - 400).transform, Obj(name + " aim 2", c.t, 0, 0, z - 150).transform };
-        // two zones, far and near: the gun fires as the plane comes into each
         Zone(g, new Vector3(-x, -y, -400), new Vector3(300, 160, 600));
-        Zone(g, new Vector3(-x, -y, -100), new Vector3(300, 160, 400));
+        if (zones > 1) Zone(g, new Vector3(-x, -y, -100), new Vector3(300, 160, 400));
         EnemyInvisibleOrVisible v = g.AddComponent<EnemyInvisibleOrVisible>();
         v.aag = aag;
         v.targetLock = e.targetLock;

@@ -142,16 +142,21 @@ namespace UnityEngine
                     if (r && !r.isKinematic && r.velocity != Vector3.zero) r.transform.position += r.velocity * Time.deltaTime;
                 }
             List<Collider> cs = LiveColliders();
+            // each collider's rigidbody and world bounds, found once for the step
+            Rigidbody[] body = new Rigidbody[cs.Count];
+            Vector3[] min = new Vector3[cs.Count], max = new Vector3[cs.Count];
+            for (int i = 0; i < cs.Count; i++) { body[i] = cs[i].attachedRigidbody; cs[i].WorldBounds(out min[i], out max[i]); }
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < cs.Count; i++)
                 for (int j = i + 1; j < cs.Count; j++)
                 {
                     Collider a = cs[i], b = cs[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = body[i], rb = body[j];
                     if (ra == null && rb == null) continue;
                     if (ra != null && ra == rb) continue;
-                    if (Collider.Overlap(a, b)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
+                    if (min[i].x <= max[j].x && max[i].x >= min[j].x && min[i].y <= max[j].y && max[i].y >= min[j].y && min[i].z <= max[j].z && max[i].z >= min[j].z)
+                        now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
             List<KeyValuePair<Collider, Collider>> exits = new List<KeyValuePair<Collider, Collider>>();
             foreach (KeyValuePair<Collider, Collider> p in touching)
