@@ -116,7 +116,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in g.components.ToArray())
                         if (c is MonoBehaviour) Disable((MonoBehaviour)c);
-                    StopAll(g);
+                    StopCoroutines(g);
                 }
             foreach (GameObject g in after)
                 if (!before.Contains(g) && Live(g) && !building)
@@ -279,14 +279,11 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToArray())
                 if (co.owner == (object)m) { co.done = true; coroutines.Remove(co); }
         }
-        static void StopAll(GameObject g)
+        // A deactivated object's coroutines stop; its invokes go on (Unity ties Invoke to the object's life only).
+        static void StopCoroutines(GameObject g)
         {
             foreach (Component c in g.components)
-                if (c is MonoBehaviour)
-                {
-                    StopCoroutines((MonoBehaviour)c);
-                    CancelInvoke((MonoBehaviour)c, null);
-                }
+                if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
         }
 
         // ---- destruction ----
