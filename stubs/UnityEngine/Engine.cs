@@ -117,7 +117,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in g.components.ToArray())
                         if (c is MonoBehaviour) Disable((MonoBehaviour)c);
-                    StopAll(g);
+                    StopCoroutines(g);
                 }
             foreach (GameObject g in after)
                 if (!before.Contains(g) && Live(g) && !building)
@@ -280,14 +280,11 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToArray())
                 if (co.owner == (object)m) { co.done = true; coroutines.Remove(co); }
         }
-        static void StopAll(GameObject g)
+        // A deactivated object's coroutines stop; its invokes go on (Unity ties Invoke to the object's life only).
+        static void StopCoroutines(GameObject g)
         {
             foreach (Component c in g.components)
-                if (c is MonoBehaviour)
-                {
-                    StopCoroutines((MonoBehaviour)c);
-                    CancelInvoke((MonoBehaviour)c, null);
-                }
+                if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
         }
 
         // ---- destruction ----
@@ -318,6 +315,7 @@ namespace UnityEngine
             if (!g) return;
             bool live = Live(g);
             foreach (Transform c in g.transform.children.ToArray()) DestroyNow(c.gameObject);
+            if (live) Camera.RendererDestroyed(g);
             foreach (Component c in g.components.ToArray())
             {
                 if (live && c is MonoBehaviour)
