@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics (Collider, Rigidbody, Physics.Raycast, trigger messages) without a physics
-// engine: colliders are boxes (centre and size in local space) bounded axis-aligned in the world.
+// engine: colliders are boxes (centre and size in local space) turned and scaled with their transform, as Unity's
+// BoxCollider is.
 using System;
 using System.Collections.Generic;
 
@@ -38,20 +39,30 @@ namespace UnityEngine
             }
         }
 
+        // The box in the world: its centre, its axes (scaled by its half sizes along them).
+        void Box(out Vector3 c, out Vector3 x, out Vector3 y, out Vector3 z)
+        {
+            Quaternion r = transform.rotation;
+            Vector3 h = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+            c = transform.TransformPoint(center);
+            x = r * new Vector3(h.x, 0, 0); y = r * new Vector3(0, h.y, 0); z = r * new Vector3(0, 0, h.z);
+        }
+
         internal bool RayHit(Ray ray, float maxDistance, out float distance)
         {
-            Vector3 min, max;
-            WorldBounds(out min, out max);
+            Quaternion r = transform.rotation;
+            Vector3 c = transform.TransformPoint(center), h = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+            Vector3[] axes = { r * Vector3.right, r * Vector3.up, r * Vector3.forward };
             float t0 = 0f, t1 = maxDistance;
             for (int a = 0; a < 3; a++)
             {
-                float o = ray.origin[a], d = ray.direction[a];
+                float half = Math.Abs(h[a]), o = Vector3.Dot(ray.origin - c, axes[a]), d = Vector3.Dot(ray.direction, axes[a]);
                 if (Math.Abs(d) < 1e-9f)
                 {
-                    if (o < min[a] || o > max[a]) { distance = 0; return false; }
+                    if (o < -half || o > half) { distance = 0; return false; }
                     continue;
                 }
-                float ta = (min[a] - o) / d, tb = (max[a] - o) / d;
+                float ta = (-half - o) / d, tb = (half - o) / d;
                 if (ta > tb) { float s = ta; ta = tb; tb = s; }
                 t0 = Math.Max(t0, ta); t1 = Math.Min(t1, tb);
                 if (t0 > t1) { distance = 0; return false; }
@@ -60,12 +71,29 @@ namespace UnityEngine
             return true;
         }
 
+        // Two boxes overlap unless one of the 15 axes of the separating-axis test parts them (the three world
+        // axes, their bounds, first).
         internal static bool Overlap(Collider a, Collider b)
         {
-            Vector3 amin, amax, bmin, bmax;
-            a.WorldBounds(out amin, out amax);
-            b.WorldBounds(out bmin, out bmax);
-            return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
+            Vector3 ca, ax, ay, az, cb, bx, by, bz;
+            a.Box(out ca, out ax, out ay, out az);
+            b.Box(out cb, out bx, out by, out bz);
+            Vector3 d = cb - ca;
+            if (Parted(d, Vector3.right, ax, ay, az, bx, by, bz) || Parted(d, Vector3.up, ax, ay, az, bx, by, bz)
+                || Parted(d, Vector3.forward, ax, ay, az, bx, by, bz)) return false;
+            Vector3[] us = { ax, ay, az }, vs = { bx, by, bz };
+            foreach (Vector3 u in us) if (Parted(d, u, ax, ay, az, bx, by, bz)) return false;
+            foreach (Vector3 v in vs) if (Parted(d, v, ax, ay, az, bx, by, bz)) return false;
+            foreach (Vector3 u in us) foreach (Vector3 v in vs) if (Parted(d, Vector3.Cross(u, v), ax, ay, az, bx, by, bz)) return false;
+            return true;
+        }
+
+        static bool Parted(Vector3 d, Vector3 l, Vector3 ax, Vector3 ay, Vector3 az, Vector3 bx, Vector3 by, Vector3 bz)
+        {
+            if (l.sqrMagnitude < 1e-12f) return false;
+            float ra = Math.Abs(Vector3.Dot(ax, l)) + Math.Abs(Vector3.Dot(ay, l)) + Math.Abs(Vector3.Dot(az, l));
+            float rb = Math.Abs(Vector3.Dot(bx, l)) + Math.Abs(Vector3.Dot(by, l)) + Math.Abs(Vector3.Dot(bz, l));
+            return Math.Abs(Vector3.Dot(d, l)) > ra + rb;
         }
     }
 
