@@ -413,14 +413,20 @@ public static partial class Levels
         startBox.isTrigger = true;
         startBox.size = new Vector3(400, 400, 10);
         route.startPoint = startPoint.transform;
-        CheckPoint cp1 = Gate("CheckPoint 1", t, 1200, "CheckPoint", "Untagged", false, miniCheckPoint);
-        CheckPoint cp2 = Gate("CheckPoint 2", t, 2200, "CheckPoint", "Untagged", false, miniCheckPoint);
-        CheckPoint end = Gate("Finish", t, CourseLength, "EndPoint", "EndPoint", true, miniCheckPoint);
-        route.endPoint = end.transform;
-        foreach (CheckPoint cp in new[] { cp1, cp2, end })
+        // The boss level (sceneIndex 4): the fight flies far past the course, so no checkpoint or end gate stands in
+        // its way; GameScore still takes the results at the route's end point.
+        if (sceneIndex == 4) route.endPoint = Obj("EndPoint", t, 0, 0, CourseLength).transform;
+        else
         {
-            CheckPoint p = cp;
-            Watch(cp.transform.parent.name, () => p && p.gameObject.activeInHierarchy ? (p.GetComponentInChildren<Collider>().enabled ? "ahead" : "passed") : null);
+            CheckPoint cp1 = Gate("CheckPoint 1", t, 1200, "CheckPoint", "Untagged", false, miniCheckPoint);
+            CheckPoint cp2 = Gate("CheckPoint 2", t, 2200, "CheckPoint", "Untagged", false, miniCheckPoint);
+            CheckPoint end = Gate("Finish", t, CourseLength, "EndPoint", "EndPoint", true, miniCheckPoint);
+            route.endPoint = end.transform;
+            foreach (CheckPoint cp in new[] { cp1, cp2, end })
+            {
+                CheckPoint p = cp;
+                Watch(cp.transform.parent.name, () => p && p.gameObject.activeInHierarchy ? (p.GetComponentInChildren<Collider>().enabled ? "ahead" : "passed") : null);
+            }
         }
 
         GameObject tower = Obj("Tower", t, 400, 0, 1000);
