@@ -27,6 +27,9 @@ public class BossJobTests : System.IDisposable
         Run("wait 4;tap " + scene + ";wait 1" + (wingsuit ? string.Concat(Enumerable.Repeat(";tap HangarNextButton", 5)) : "") + ";tap PlayButton;wait 6");
     }
 
+    // Cruising up to the Boss's trigger, then slowing down behind it.
+    const string ReachTheBoss = "press SpeedUpButton;wait 4;release SpeedUpButton;wait 7.1;press SpeedDownButton;wait 1.2";
+
     public BossJobTests() { Debug.exceptions.Clear(); }
     public void Dispose() { Assert.Empty(Debug.exceptions); }
 
@@ -37,8 +40,10 @@ public class BossJobTests : System.IDisposable
         Boss boss = The<Boss>();
         Assert.Same(boss.gameObject, GameObject.FindWithTag("Boss"));
         // reached: rockets, the right lasers and yellow UAVs; its right side destroyed, it flees at once
-        Run("press SpeedUpButton;wait 4;release SpeedUpButton;wait 7.1;press SpeedDownButton;wait 1.2;release SpeedDownButton;wait 9");
-        Assert.True(Count<Rocket>(r => true) == 0 && Count<UAV_Boss>(u => u.uavColor == 0) == 2 && boss.bossLaser_Rights.All(l => l.isActive && l.state == 0));
+        Run(ReachTheBoss);
+        Assert.True(Count<Rocket>(r => true) == 2 && !boss.bossTrigger.enabled);
+        Run("release SpeedDownButton;wait 9");
+        Assert.True(Count<UAV_Boss>(u => u.uavColor == 0) == 2 && boss.bossLaser_Rights.All(l => l.isActive && l.state == 0));
         Run("tap FireButton;tap FireButton;wait 5");
         Assert.True(boss.bossLaser_Rights.All(l => !l) && boss.bossState == 1 && boss.bossTrigger.enabled && boss.targetSpeed > 2000);
         // chased and reached again, it opens its first engines; two missiles each destroy them, the left lasers open
@@ -95,6 +100,18 @@ public class BossJobTests : System.IDisposable
         Assert.Equal("FAILED", Result);
         Assert.Equal(0, The<Boss>().gameScore.IsDestroyBoss());
         Assert.Equal("1", Saved("sceneData2"));
+    }
+
+    [Fact]
+    public void Boss_FleesAfterItsTimeAndSpeedsAwayEightSecondsLater()
+    {
+        Play("MapScene3", true);
+        Boss boss = The<Boss>();
+        Run(ReachTheBoss + ";release SpeedDownButton;wait 60");
+        Assert.True(boss.bossState == 1 && boss.bossTrigger.enabled && boss.bossLaser_Rights.All(l => !l.isActive));
+        Assert.True(boss.IsInvoking("CheckDistance") && boss.IsInvoking("SpeedUp") && !boss.IsInvoking("LaunchYellowUAV"));
+        Run("wait 8");
+        Assert.True(!boss.IsInvoking("CheckDistance") && boss.targetSpeed > 2000);
     }
 
     [Fact]
