@@ -183,7 +183,8 @@ namespace UnityEngine
                     Rigidbody ra = body[i], rb = body[j];
                     if (ra == null && rb == null) continue;
                     if (ra != null && ra == rb) continue;
-                    if (min[i].x <= max[j].x && max[i].x >= min[j].x && min[i].y <= max[j].y && max[i].y >= min[j].y && min[i].z <= max[j].z && max[i].z >= min[j].z)
+                    if (min[i].x <= max[j].x && max[i].x >= min[j].x && min[i].y <= max[j].y && max[i].y >= min[j].y && min[i].z <= max[j].z && max[i].z >= min[j].z
+                        && Collider.Overlap(a, b))
                         now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
             List<KeyValuePair<Collider, Collider>> exits = new List<KeyValuePair<Collider, Collider>>();
