@@ -183,6 +183,19 @@ public static partial class Levels
             gs.wall_Near = nearWall.AddComponent<Collider>();
             gs.wall_Near.size = new Vector3(400, 64, 1);
             WatchShown(label + " missions", gs.missionsContent);
+            // the mission list slides sideways under a finger (SlideEffect), within its bounds
+            GameObject listTrigger = Obj(label + " list slide", gs.missionsContent.transform);
+            listTrigger.transform.position = new Vector3(0, 0, 40);
+            listTrigger.layer = 11;
+            listTrigger.AddComponent<Collider>().size = new Vector3(400, 64, 1);
+            SlideEffect listSlide = listTrigger.AddComponent<SlideEffect>();
+            listSlide.cam = Camera.main;
+            listSlide.layer = 1 << 11;
+            listSlide.slideL = gs.missionsContent.transform;
+            listSlide.minX = -41;
+            listSlide.maxX = 0;
+            Transform list = gs.missionsContent.transform;
+            Watch(label + " list position", () => list && list.gameObject.activeInHierarchy ? list.localPosition.x.ToString("0.0") : null);
             positions.contents[s] = gs.missionsContent.transform;
 
             int[][] missions = MapMissions[s];

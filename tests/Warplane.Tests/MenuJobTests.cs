@@ -74,7 +74,12 @@ public class MenuJobTests : System.IDisposable
         Transform map = Obj("Map").transform;
         Run("drag 600 320 300 320");
         Assert.InRange(map.localPosition.x, -90f, -1f);
-        Run("wait 1");
+        Run("wait 1", "tap MapScene1", "wait 1", "drag 700 200 300 200"); // the mission list slides, then springs back
+        Transform list = Obj("Scene 1 missions").transform;
+        Assert.True(list.localPosition.x < -20);
+        Run("drag 100 200 900 200", "wait 1");
+        Assert.InRange(list.localPosition.x, -41f, 0.1f);
+        Run("tap GameScene_Back", "wait 1");
         Assert.True(Session.ScreenPointOf("HangarButton", out Vector2 p)); // put down on the Hangar button, moved away:
         Run(System.FormattableString.Invariant($"drag {p.x} {p.y} {p.x + 280} {p.y - 200}"), "wait 1");
         Assert.False(touch.hangarMenuRoot.activeSelf || On(touch.blackWall_Far));
