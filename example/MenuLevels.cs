@@ -175,7 +175,10 @@ public static partial class Levels
             farWall.layer = ButtonLayer;
             gs.wall_Far = farWall.AddComponent<Collider>();
             gs.wall_Far.size = new Vector3(400, 64, 1);
-            UIButton("GameScene_Back", gs.sceneMenu.transform).clickOnSound = AudioClipSound.BackORClose;
+            // the panel's buttons lie in front of the bar's, as the panel covers the screen
+            ButtonUIState back = UIButton("GameScene_Back", gs.sceneMenu.transform);
+            back.clickOnSound = AudioClipSound.BackORClose;
+            back.transform.position += new Vector3(0, 0, -3);
             gs.missionsContent = Off(Obj(label + " missions", gs.sceneMenu.transform));
             GameObject nearWall = Obj("Wall_Near", gs.sceneMenu.transform);
             nearWall.transform.position = new Vector3(0, 0, 5);
@@ -207,6 +210,7 @@ public static partial class Levels
                 MainMenuSceneMission row = Obj(ml, gs.missionsContent.transform).AddComponent<MainMenuSceneMission>();
                 scene.missions[m] = row;
                 GameObject open = Off(gs.isBossScene ? Obj(ml + " open", row.transform) : Button(ml, row.transform));
+                open.transform.position += new Vector3(0, 0, -3);
                 row.openMission = open;
                 row.lockMission = Off(Obj(ml + " lock", row.transform));
                 row.cupUI = Sprite(ml + " cup", row.transform);
