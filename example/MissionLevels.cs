@@ -245,24 +245,10 @@ public static partial class Levels
 
     static AudioSource Sound(string name, Transform parent) { return Obj(name, parent).AddComponent<AudioSource>(); }
 
-    // A player plane as its prefab holds it: the plane's scripts, its camera rig, radar, launchers and triggers.
-    static GameObject PlanePrefab(int index, GameObject missile, GameObject explosion, GameObject miniCheckPoint)
+    // What flies a plane, player's or the start animation's: its property, engine sounds and effects.
+    static void PlaneSystems(GameObject g, WarPlane plane, int index)
     {
-        GameObject g = Obj(PlaneNames[index], null);
-        g.tag = "Player";
         Transform t = g.transform;
-        g.AddComponent<Rigidbody>().isKinematic = true;
-        g.AddComponent<AudioSource>();
-        WarPlane plane = g.AddComponent<WarPlane>();
-        plane.isPlayer = true;
-        plane.layer = 1 << GroundLayer;
-        plane.explosion_Prefab = explosion;
-        plane.miniCheckPoint_Prefab = miniCheckPoint;
-        plane.warplaneObj = Obj("Model", t).transform;
-        plane.hitPoint = Obj("HitPoint", t).transform;
-        plane.uavFollowPoint = Obj("UAVFollowPoint", t, 0, 5, -60).transform;
-        plane.missileHitPoint = Obj("MissileHitPoint", t).transform;
-
         WarplaneProperty property = g.AddComponent<WarplaneProperty>();
         property.warPlane = plane;
         property.maxHp = 10;
@@ -294,6 +280,45 @@ public static partial class Levels
         smoke.AddComponent<ParticleSystem>();
         effects.beHitSmokeEffect = smoke.AddComponent<BeHitSmokeEffect>();
         plane.warplaneEffectControler = effects;
+    }
+
+    // The start animation's plane: flown by WarplaneControler_Copy on the device's tilt, with its own HUD.
+    static GameObject ShowPlane(int index, StartAnimation anim, SceneManager sceneManager, UIManager hud, CameraControl cameraControl)
+    {
+        GameObject g = Off(Obj(PlaneNames[index] + " show", anim.transform, 0, 0, 200));
+        g.AddComponent<Rigidbody>().isKinematic = true;
+        WarPlane plane = g.AddComponent<WarPlane>();
+        plane.playingButtonTouch = sceneManager.playingButtonTouch;
+        plane.uiManager = hud;
+        plane.cameraControl = cameraControl;
+        PlaneSystems(g, plane, index);
+        plane.warplaneControler = g.AddComponent<WarplaneControler>(); // read by the effects, never run
+        plane.warplaneControler.enabled = false;
+        WarplaneControler_Copy controler = g.AddComponent<WarplaneControler_Copy>();
+        controler.warPlane = plane;
+        controler.missileLaunchers = new MissileLauncher[0];
+        return g;
+    }
+
+    // A player plane as its prefab holds it: the plane's scripts, its camera rig, radar, launchers and triggers.
+    static GameObject PlanePrefab(int index, GameObject missile, GameObject explosion, GameObject miniCheckPoint)
+    {
+        GameObject g = Obj(PlaneNames[index], null);
+        g.tag = "Player";
+        Transform t = g.transform;
+        g.AddComponent<Rigidbody>().isKinematic = true;
+        g.AddComponent<AudioSource>();
+        WarPlane plane = g.AddComponent<WarPlane>();
+        plane.isPlayer = true;
+        plane.layer = 1 << GroundLayer;
+        plane.explosion_Prefab = explosion;
+        plane.miniCheckPoint_Prefab = miniCheckPoint;
+        plane.warplaneObj = Obj("Model", t).transform;
+        plane.hitPoint = Obj("HitPoint", t).transform;
+        plane.uavFollowPoint = Obj("UAVFollowPoint", t, 0, 5, -60).transform;
+        plane.missileHitPoint = Obj("MissileHitPoint", t).transform;
+
+        PlaneSystems(g, plane, index);
 
         GameObject projector = Obj("Projector", t);
         plane.warplaneProjector = projector.AddComponent<WarplaneProjector>();
@@ -453,9 +478,21 @@ public static partial class Levels
             effects.bloomAndLensFlares = anim.cam.AddComponent<BloomAndLensFlares>();
             effects.desaturateEffect = anim.cam.AddComponent<DesaturateEffect>();
             effects.bloomAndLensFlares.enabled = effects.desaturateEffect.enabled = false;
-            anim.f86 = Off(Obj("F-86 show", anim.transform)); anim.f18 = Off(Obj("F-18 show", anim.transform));
-            anim.mig29 = Off(Obj("MIG29 show", anim.transform)); anim.su35 = Off(Obj("SU35 show", anim.transform));
-            anim.f22 = Off(Obj("F-22 show", anim.transform)); anim.wingsuitflying = Off(Obj("WINGSUIT show", anim.transform));
+            CameraControl showCamera = anim.cam.AddComponent<CameraControl>();
+            showCamera.cam = anim.cam.GetComponent<Camera>();
+            showCamera.bloomAndLensFlares = effects.bloomAndLensFlares;
+            showCamera.desaturateEffect = effects.desaturateEffect;
+            showCamera.radiaBlur = anim.cam.AddComponent<RadiaBlur>();
+            showCamera.enabled = showCamera.radiaBlur.enabled = false;
+            UIManager hud = Obj("IntroHUD", anim.transform).AddComponent<UIManager>();
+            hud.cam = sceneManager.GetComponent<Camera>();
+            hud.speedUI = Font("Intro speed", hud.transform, "");
+            hud.altUI = Font("Intro ALT", hud.transform, "");
+            hud.horizontalLine = Obj("Intro horizon", hud.transform).transform;
+            hud.leftVertexs = hud.rightVertexs = new Transform[0];
+            GameObject[] show = new GameObject[6];
+            for (int i = 0; i < show.Length; i++) show[i] = ShowPlane(i, anim, sceneManager, hud, showCamera);
+            anim.f86 = show[0]; anim.f18 = show[1]; anim.mig29 = show[2]; anim.su35 = show[3]; anim.f22 = show[4]; anim.wingsuitflying = show[5];
             anim.needClose_light = Obj("StartLight", anim.transform).AddComponent<Light>();
             WatchShown("Start animation", anim.gameObject);
         }

@@ -41,6 +41,8 @@ public class MissionJobTests : System.IDisposable
         Assert.Equal("F-18(Clone)", Plane.name);
         Assert.True(!Plane.gameObject.activeSelf && sm.route.startAnimation.gameObject.activeSelf && sm.route.startAnimation.f18.activeSelf);
         Assert.False(sm.playingButtonTouch.enabled);
+        WarplaneControler_Copy show = sm.route.startAnimation.f18.GetComponent<WarplaneControler_Copy>(); // the show plane flies
+        Assert.True(show.speed == 600 && show.transform.localPosition.z > 200);
         FlyOn();
         Assert.True(Plane.gameObject.activeSelf && !sm.route.startAnimation.gameObject.activeSelf);
         Assert.Equal("0:30.00", sm.mission.raceUI.text);
