@@ -22,7 +22,6 @@ public static class GoogleIAB
 {
     public static string publicKey;
     public static List<string> requested = new List<string>();
-    public static Action<string> PurchaseRequested;
 
     public static void init(string key) { publicKey = key; }
     public static void queryInventory(string[] skus) { }
@@ -30,7 +29,6 @@ public static class GoogleIAB
     public static void purchaseProduct(string sku)
     {
         requested.Add(sku);
-        if (PurchaseRequested != null) PurchaseRequested(sku);
         GoogleIABManager.Failed("unpaid: no billing service for " + sku);
     }
 

@@ -45,7 +45,6 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray())
                 if (g && g.isPrefab && !g.keep) DestroyNow(g);
             Application.loadedLevelName = name;
-            Application.loadedLevel = levelOrder.IndexOf(name);
             building = true;
             try { levelBuilders[name](); }
             finally { building = false; }
@@ -201,7 +200,6 @@ namespace UnityEngine
             d[name] = mi;
             return mi;
         }
-        public static bool HasMethod(Component c, string name) { return Find(c.GetType(), name) != null; }
 
         // Calls a message method by name; an exception is logged, as Unity's console does.
         public static object Call(Component c, string name, object arg)
@@ -359,25 +357,20 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         internal static void Advance(float frame)
         {
             deltaTime = frame * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += frame;
             frameCount++;
         }
-        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; realtimeSinceStartup = 0; }
+        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; }
     }
 
     public static class Debug
     {
-        public static Action<string> Logged;
         public static List<Exception> exceptions = new List<Exception>();
-        public static void Log(object message) { if (Logged != null) Logged(Convert.ToString(message)); }
+        public static void Log(object message) { }
         public static void LogException(Exception e) { exceptions.Add(e); Console.Error.WriteLine("Exception: " + e); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -385,7 +378,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName = "";
-        public static int loadedLevel = -1;
         public static int targetFrameRate = -1;
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static List<string> openedUrls = new List<string>();
@@ -394,7 +386,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { openedUrls.Add(url); }
         public static void Quit() { PlayerPrefs.Save(); }
         public static void DontDestroyOnLoad(Object o) { Object.DontDestroyOnLoad(o); }
-        internal static void Reset() { loadedLevelName = ""; loadedLevel = -1; openedUrls.Clear(); targetFrameRate = -1; }
+        internal static void Reset() { loadedLevelName = ""; openedUrls.Clear(); targetFrameRate = -1; }
     }
 
     public static class Screen
@@ -419,7 +411,6 @@ namespace UnityEngine
         public static Touch[] touches = new Touch[0];
         public static Vector3 acceleration = new Vector3(0, 0, -1);
         public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int i) { return touches[i]; }
         internal static void Reset() { touches = new Touch[0]; acceleration = new Vector3(0, 0, -1); }
     }
 
@@ -448,7 +439,6 @@ namespace UnityEngine
             }
         }
         static System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int d) { string v; int r; return Values.TryGetValue(key, out v) && int.TryParse(v, out r) ? r : d; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }

@@ -102,7 +102,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public bool useGravity;
     }
 
     public struct RaycastHit

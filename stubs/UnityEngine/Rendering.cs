@@ -13,7 +13,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public int cullingMask = -1;
-        public float depth;
 
         static Dictionary<Renderer, bool> seen = new Dictionary<Renderer, bool>();
         internal static void Reset() { seen.Clear(); }
@@ -115,9 +114,7 @@ namespace UnityEngine
         public Material() { }
         public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; properties = new Dictionary<string, object>(source.properties); }
         public void SetColor(string n, Color c) { properties[n] = c; if (n == "_Color") color = c; }
-        public Color GetColor(string n) { object v; return properties.TryGetValue(n, out v) ? (Color)v : n == "_Color" ? color : Color.clear; }
         public void SetFloat(string n, float f) { properties[n] = f; }
-        public float GetFloat(string n) { object v; return properties.TryGetValue(n, out v) ? (float)v : 0f; }
         public void SetTextureOffset(string n, Vector2 o) { properties[n + "_ST_offset"] = o; if (n == "_MainTex") mainTextureOffset = o; }
         public void SetTextureScale(string n, Vector2 s) { properties[n + "_ST_scale"] = s; }
     }
@@ -142,8 +139,6 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public float time = 5f;
-        public float startWidth = 1f, endWidth = 1f;
     }
 
     public class Light : Behaviour
@@ -164,10 +159,8 @@ namespace UnityEngine
         public float startRotation;
         public float startSize = 1f;
         public bool isPlaying { get; private set; }
-        public int emitted;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Emit(int count) { emitted += count; }
     }
 
     public class ParticleEmitter : Component
@@ -206,14 +199,10 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool loop;
-        public bool mute;
         public bool isPlaying { get; private set; }
         public static List<AudioClip> playedAtPoint = new List<AudioClip>();
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { playedAtPoint.Add(clip); }
     }
@@ -222,13 +211,11 @@ namespace UnityEngine
     {
         public static Color fogColor;
         public static Material skybox;
-        public static bool fog;
     }
 
     public static class Gizmos
     {
         public static Color color;
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 }
