@@ -369,7 +369,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static List<Exception> exceptions = new List<Exception>();
-        public static void Log(object message) { }
+        public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void LogException(Exception e) { exceptions.Add(e); Console.Error.WriteLine("Exception: " + e); }
     }
 
