@@ -146,6 +146,19 @@ public class CombatJobTests
         return m;
     }
 
+    [Fact]
+    public void AMissileSpeedsUpTo680ThenStopsSpeedingUp()
+    {
+        TestSetup.Fresh();
+        Missile m = NewMissile(null);
+        m.gameObject.AddComponent<AudioSource>();
+        m.flare = m.gameObject.AddComponent<LensFlare>();
+        m.StartCoroutine(m.InitializeMissile(null, 600));
+        Engine.Run(2);
+        Assert.Equal(680, m.speed);
+        Assert.False(m.IsInvoking("SpeedUp"));
+    }
+
     [Theory]
     [InlineData("Wall", true)]
     [InlineData("Untagged", false)]

@@ -63,7 +63,7 @@ public class Missile : MonoBehaviour
         if (speed >= 680)
         {
             speed = 680;
-            CancelInvoke("SpeedUP");
+            CancelInvoke("SpeedUp");
         }
 
     }

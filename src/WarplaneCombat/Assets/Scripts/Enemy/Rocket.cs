@@ -131,7 +131,7 @@ public class Rocket : MonoBehaviour
         if (speed >= 680)
         {
             speed = 680;
-            CancelInvoke("SpeedUP");
+            CancelInvoke("SpeedUp");
         }
     }
 
