@@ -32,32 +32,13 @@ public static partial class Levels
         GameObject smoke = Obj("BossSmoke", null);
         smoke.AddComponent<ParticleSystem>();
         b.smoke = Engine.Prefab(smoke);
-        b.rocket = RocketPrefab(kit.explosion);
+        b.rocket = RocketPrefab("BossRocket", kit.explosion, 100, new Vector3(2, 2, 6), false);
         b.flak = ShellPrefab("Flak", true, kit.explosion);
         b.bullet = ShellPrefab("UAVBullet", false, kit.explosion);
         b.uavYellow = UAVPrefab("UAV_Yellow", 0, b);
         b.uavRed = UAVPrefab("UAV_Red", 1, b);
         b.uavBlue = UAVPrefab("UAV_Blue", 2, b);
         return b;
-    }
-
-    static GameObject RocketPrefab(GameObject explosion)
-    {
-        GameObject g = Obj("BossRocket", null);
-        g.AddComponent<Rigidbody>().isKinematic = true;
-        g.AddComponent<AudioSource>();
-        Rocket rocket = g.AddComponent<Rocket>();
-        rocket.flare = g.AddComponent<LensFlare>();
-        rocket.flare.enabled = false;
-        rocket.pLight = g.AddComponent<Light>();
-        rocket.pLight.enabled = false;
-        rocket.missileTrail = Obj("RocketTrail", g.transform).transform;
-        rocket.missileTrail.gameObject.AddComponent<Animation>();
-        rocket.smoke = Obj("RocketSmoke", g.transform).AddComponent<ParticleSystem>();
-        rocket.explosion_Prefab = explosion;
-        rocket.missileCollider = Box("RocketCollider", g.transform, new Vector3(2, 2, 6), true, "Untagged");
-        rocket.missileCollider.enabled = false;
-        return Engine.Prefab(g);
     }
 
     // A flak shell (Bullet_Flak, fired by the AAGs) or a UAV's bullet (PDPBullet): a moving trigger.

@@ -102,8 +102,8 @@ public static partial class Levels
         Zone(flak, Vector3.zero, new Vector3(2, 2, 2));
         c.flak = Engine.Prefab(flak);
 
-        c.rocket = RocketPrefab(c, "Rocket", false);
-        c.trapRocket = RocketPrefab(c, "Rocket (armed)", true);
+        c.rocket = RocketPrefab("Rocket", c.kit.explosion, 150, new Vector3(6, 6, 10), false);
+        c.trapRocket = RocketPrefab("Rocket (armed)", c.kit.explosion, 150, new Vector3(6, 6, 10), true);
 
         GameObject bullet = Obj("PDPBullet", null);
         bullet.AddComponent<Rigidbody>();
@@ -128,14 +128,15 @@ public static partial class Levels
         c.chaff = Engine.Prefab(chaff);
     }
 
-    // A rocket as GAM_Gun launches it (its collider comes on in flight), or armed from the start as GAM2 leaves it.
-    static GameObject RocketPrefab(Combat c, string name, bool armed)
+    // A rocket as GAM_Gun or the boss launches it (its collider comes on in flight), or armed from the start as
+    // GAM2 leaves it.
+    static GameObject RocketPrefab(string name, GameObject explosion, int speed, Vector3 size, bool armed)
     {
         GameObject g = Obj(name, null);
         g.AddComponent<Rigidbody>().isKinematic = true;
         g.AddComponent<AudioSource>();
         Rocket r = g.AddComponent<Rocket>();
-        r.speed = 150;
+        r.speed = speed;
         r.flare = g.AddComponent<LensFlare>();
         r.flare.enabled = false;
         r.pLight = g.AddComponent<Light>();
@@ -143,8 +144,8 @@ public static partial class Levels
         r.missileTrail = Obj("RocketTrail", g.transform).transform;
         r.missileTrail.gameObject.AddComponent<Animation>();
         r.smoke = Obj("RocketSmoke", g.transform).AddComponent<ParticleSystem>();
-        r.explosion_Prefab = c.kit.explosion;
-        r.missileCollider = Zone(g, Vector3.zero, new Vector3(6, 6, 10));
+        r.explosion_Prefab = explosion;
+        r.missileCollider = Zone(g, Vector3.zero, size);
         r.missileCollider.enabled = armed;
         return Engine.Prefab(g);
     }
