@@ -48,6 +48,7 @@ public static partial class Levels
         GameObject gateTrigger = Obj("BigGateCheckPlayerTrigger", c.t, 0, -25, 1100);
         gateTrigger.AddComponent<BigGateCheckPlayerTrigger>().gates = new[] { gate1 };
         Zone(gateTrigger, Vector3.zero, new Vector3(300, 150, 50));
+        gateTrigger.layer = PlayerTriggerLayer;
         route.gates = new[] { gate1, gate2 };
         route.equipments = new[] { engine, dish };
 
@@ -435,6 +436,7 @@ public static partial class Levels
         GameObject transit = Obj("TransitTrigger", c.t, 0, 0, z + 150);
         transit.AddComponent<TransitTrigger>().trains = train;
         Zone(transit, Vector3.zero, new Vector3(300, 160, 20));
+        start.layer = transit.layer = PlayerTriggerLayer;
         return train;
     }
 

@@ -20,6 +20,8 @@ public static partial class Levels
             int index = i - 1;
             Engine.RegisterLevel(i.ToString(), () => { Begin(); BuildMission(index); });
         }
+        // the project's physics settings: the triggers that only the player can reach meet only the player's plane
+        for (int l = 0; l < 32; l++) if (l != PlayerLayer) Physics.IgnoreLayerCollision(PlayerTriggerLayer, l);
     }
 
     static void Begin()

@@ -7,6 +7,7 @@ using UnityEngine;
 public static partial class Levels
 {
     public const int GroundLayer = 10;
+    public const int PlayerLayer = 12, PlayerTriggerLayer = 13;
     public static readonly string[] PlaneNames = { "F-86", "F-18", "MIG29", "SU35", "F-22", "WINGSUIT" };
     static readonly float[] PlaneMaxSpeeds = { 1100, 1900, 2400, 2500, 2600, 3000 };
     static readonly int[] PlaneMissiles = { 1, 2, 2, 3, 4, 4 };
@@ -389,6 +390,7 @@ public static partial class Levels
         wings.size = new Vector3(14, 1, 4);
         plane.frictionColliders = new[] { rub };
         plane.blackWall = Wall("PlaneBlackWall", camObj.transform, 0.5f);
+        foreach (Transform part in g.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = PlayerLayer;
         return Engine.Prefab(g);
     }
 

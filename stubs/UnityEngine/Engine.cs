@@ -241,8 +241,14 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, a behaviour on an inactive object starts no coroutine: it logs an error and returns null.
         internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator routine)
         {
+            if (!m.gameObject.activeInHierarchy)
+            {
+                Debug.Log("Coroutine couldn't be started because the the game object '" + m.gameObject.name + "' is inactive!");
+                return null;
+            }
             Coroutine co = new Coroutine(m, routine);
             coroutines.Add(co);
             Resume(co);

@@ -115,8 +115,16 @@ namespace UnityEngine
     public static class Physics
     {
         static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+        // the layer collision matrix: for each layer, the layers it ignores
+        static int[] ignoredLayers = new int[32];
 
-        internal static void Reset() { touching.Clear(); }
+        internal static void Reset() { touching.Clear(); Array.Clear(ignoredLayers, 0, 32); }
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignoredLayers[layer1] |= 1 << layer2; ignoredLayers[layer2] |= 1 << layer1; }
+            else { ignoredLayers[layer1] &= ~(1 << layer2); ignoredLayers[layer2] &= ~(1 << layer1); }
+        }
 
         static List<Collider> LiveColliders()
         {
@@ -159,7 +167,8 @@ namespace UnityEngine
             return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
         }
 
-        // One physics step: rigidbodies move by their velocity, then trigger enter/exit messages go out.
+        // One physics step: rigidbodies move by their velocity, then trigger enter/exit messages go out (not between
+        // layers that ignore each other).
         internal static void Simulate()
         {
             foreach (GameObject g in Engine.SceneObjects())
@@ -182,6 +191,7 @@ namespace UnityEngine
                     Rigidbody ra = body[i], rb = body[j];
                     if (ra == null && rb == null) continue;
                     if (ra != null && ra == rb) continue;
+                    if ((ignoredLayers[a.gameObject.layer] & (1 << b.gameObject.layer)) != 0) continue;
                     if (min[i].x <= max[j].x && max[i].x >= min[j].x && min[i].y <= max[j].y && max[i].y >= min[j].y && min[i].z <= max[j].z && max[i].z >= min[j].z
                         && Collider.Overlap(a, b))
                         now.Add(new KeyValuePair<Collider, Collider>(a, b));

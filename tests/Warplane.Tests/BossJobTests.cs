@@ -102,6 +102,21 @@ public class BossJobTests : System.IDisposable
         Assert.Equal("1", Saved("sceneData2"));
     }
 
+    // Shot down just before the last engine goes: the game over started on the inactive plane starts nothing; the
+    // revive ends the mission and pays it once.
+    [Fact]
+    public void BossDestroyedWhileThePlaneIsDownPaysItsRewardOnce()
+    {
+        Play("MapScene3", false);
+        Boss boss = The<Boss>();
+        The<SceneManager>().warPlane.WarplaneBeDestroy();
+        for (int i = 0; i < 6; i++) boss.EngineBeDestroy();
+        Run("wait 10");
+        Assert.Equal("ACHIEVED GOLD", Result);
+        Assert.Equal("+ $166,000", The<GameOverUIManager>().missionRewardsFont.text);
+        Assert.Equal(166000, PlayerPrefs.GetInt("Money"));
+    }
+
     [Fact]
     public void Boss_FleesAfterItsTimeAndSpeedsAwayEightSecondsLater()
     {

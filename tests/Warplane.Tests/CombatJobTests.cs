@@ -58,6 +58,22 @@ public class CombatJobTests
         Assert.Empty(Debug.exceptions);
     }
 
+    // Only the player's plane reaches the gate's trigger (the project's layer collision matrix): a rocket crossing
+    // it after the hit leaves the gate stopped.
+    [Fact]
+    public void AGateStoppedByAHitStaysStoppedWhenARocketCrossesItsTrigger()
+    {
+        Session s = Play("Mission 1-2");
+        Gate gate = Find<Gate>("Gate 1");
+        Until(s, () => gate.transform.localPosition.y > gate.min);
+        Find<Equipment>("Gate 1 engine").BeHit();
+        float stoppedAt = gate.transform.localPosition.y;
+        Transform trigger = Find<Transform>("BigGateCheckPlayerTrigger");
+        UnityEngine.Object.Instantiate(Find<GAM2>("GAM2 1").rocket_Prefab, trigger.position, trigger.rotation);
+        s.Run("wait 1");
+        Assert.Equal(stoppedAt, gate.transform.localPosition.y);
+    }
+
     [Fact]
     public void Job13_DefencesFireAndWearThePlaneDownItExplodesAndRevivesAtTheCheckpointWithTheSceneReset()
     {
