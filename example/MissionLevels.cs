@@ -541,7 +541,7 @@ public static partial class Levels
         // the path tools: a path recorder flying a curve, and a patrol path kept reversed and without empty nodes
         MakePath maker = Obj("PathMaker", d, 0, 300, -3000).AddComponent<MakePath>();
         maker.pathPointRoot = Obj("RecordedPoints", maker.transform).transform;
-        maker.pathPoint_Prefab = Engine.Prefab(Obj("PathPoint", null));
+        maker.pathPoint_Prefab = Engine.Prefab(Obj("PathPoint", null).AddComponent<Gizmo>().gameObject);
         maker.pathPointName = "Point";
         maker.rotateAngle = 10;
         maker.right = true;
@@ -550,6 +550,9 @@ public static partial class Levels
         Path patrol = Obj("PatrolPath", d).AddComponent<Path>();
         patrol.pathNode = new[] { Obj("Patrol 1", d, 0, 200, 500).transform, null, Obj("Patrol 2", d, 300, 200, 1500).transform, Obj("Patrol 3", d, 0, 200, 2500).transform };
         patrol.isReverse = patrol.showPath = true;
+        Watch("Recorded points", () => maker.arr.length.ToString());
+        Watch("RecordedPath", () => maker.path.pathNode.Length == 0 ? "empty" : string.Join(" ", Array.ConvertAll(maker.path.pathNode, t => t.name)));
+        Watch("PatrolPath", () => string.Join(" ", Array.ConvertAll(patrol.pathNode, t => t.name)));
         GameObject ambience = Obj("Ambience", d);
         ambience.AddComponent<AudioSource>();
         ambience.AddComponent<AudioControl>();

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public class Session
@@ -44,6 +45,7 @@ public class Session
             case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); break;
             case "tilt": Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3])); Frame(); break;
             case "wait": Wait(F(w[1])); break;
+            case "set": Set(w[1], w[2], w[3], string.Join(" ", w, 4, w.Length - 4)); break;
             default: output.WriteLine("unknown command: " + w[0]); break;
         }
         Report();
@@ -116,6 +118,18 @@ public class Session
             last = now;
         }
         Frame(new Touch { fingerId = id, position = to, phase = TouchPhase.Ended });
+    }
+
+    // Sets a public field of a component on the active object named name, as the inspector does.
+    void Set(string name, string type, string field, string value)
+    {
+        GameObject g = new List<GameObject>(Engine.SceneObjects()).Find(o => o.name == name && o.activeInHierarchy);
+        Component c = g ? g.GetComponent(type) : null;
+        FieldInfo f = c ? c.GetType().GetField(field) : null;
+        if (!g) output.WriteLine("nothing named " + name);
+        else if (!c) output.WriteLine(name + " has no " + type);
+        else if (f == null) output.WriteLine(type + " has no field " + field);
+        else f.SetValue(c, Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
     }
 
     public static Collider FindCollider(string name)

@@ -160,9 +160,8 @@ public class MissionJobTests : System.IDisposable
         Transform[] points = maker.pathPointRoot.Cast<Transform>().ToArray();
         Assert.True(points.Length >= 3 && points[0].name == "Point0" && maker.path.pathNode.Length == 0);
         Assert.True(Vector3.Angle(points[1].forward, points[2].forward) > 5); // it turns as it flies
-        maker.setArray = true;
-        Run("wait 0.02");
-        Assert.Equal(points.Concat(maker.pathPointRoot.Cast<Transform>().Skip(points.Length)).Take(maker.path.pathNode.Length), maker.path.pathNode);
+        Run("set PathMaker MakePath setArray true", "wait 0.02");
+        Assert.Equal(points, maker.path.pathNode);
         Assert.Equal(new[] { "Patrol 3", "Patrol 2", "Patrol 1" }, Obj("PatrolPath").GetComponent<Path>().pathNode.Select(t => t.name));
     }
 
