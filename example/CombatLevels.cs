@@ -1,5 +1,6 @@
-// The combat course of the mission levels (route 1): ground targets, ground defences, enemy planes, UAVs and
-// trains, kept in the Route's arrays so that Route.ResetScene resets them.
+// The combat courses of the mission levels (route 1 for destroy missions, route 2 for shoot-down missions): ground
+// targets, ground defences, UAVs and trains, and on route 2 enemy planes, kept in the Route's arrays so that
+// Route.ResetScene resets them.
 // Route-local places: +z is forward along the course (0..CourseLength), the plane flies at y = 0, x = 0; the
 // ground lies at y = -490, so ground targets stand on rock pillars within the radar's reach (±150 m).
 using System;
@@ -21,7 +22,7 @@ public static partial class Levels
         public GameObject friends;
     }
 
-    static void BuildCombat(Route route, int sceneIndex, LevelKit kit)
+    static void BuildCombat(Route route, int r, LevelKit kit)
     {
         Combat c = new Combat { kit = kit, t = route.transform };
         CombatPrefabs(c);
@@ -73,12 +74,15 @@ public static partial class Levels
 
         route.trains = new[] { MakeTrain(c, "Train", 125, -100, 1850) };
 
-        // enemy planes fly high, above the radar of a plane flying level at the ground targets: three on iTween
-        // paths ahead of the plane, one flying straight at it
-        MakePathPlane(c, "Enemy plane 1", 10, 50, new[] { 1500f, 1900, 2300, 2700, 3100, 3500 }, new[] { 40f, -30 }, new[] { 160f, 180 });
-        MakePathPlane(c, "Enemy plane 2", 16, 45, new[] { 2300f, 2700, 3100, 3500, 3900 }, new[] { -60f, 20 }, new[] { 165f, 185 });
-        MakePathPlane(c, "Enemy plane 3", 22, 55, new[] { 2800f, 3200, 3600, 4000, 4400 }, new[] { 30f, -50 }, new[] { 175f, 160 });
-        MakeAIPlane(c, "Enemy plane 4", -40, 190, CourseLength + 600);
+        // on the shoot-down course (route 2) only, enemy planes fly high, above the radar of a plane flying level at
+        // the ground targets: three on iTween paths ahead of the plane, one flying straight at it
+        if (r == 2)
+        {
+            MakePathPlane(c, "Enemy plane 1", 10, 50, new[] { 1500f, 1900, 2300, 2700, 3100, 3500 }, new[] { 40f, -30 }, new[] { 160f, 180 });
+            MakePathPlane(c, "Enemy plane 2", 16, 45, new[] { 2300f, 2700, 3100, 3500, 3900 }, new[] { -60f, 20 }, new[] { 165f, 185 });
+            MakePathPlane(c, "Enemy plane 3", 22, 55, new[] { 2800f, 3200, 3600, 4000, 4400 }, new[] { 30f, -50 }, new[] { 175f, 160 });
+            MakeAIPlane(c, "Enemy plane 4", -40, 190, CourseLength + 600);
+        }
         route.warplane_AIs = c.planes.ToArray();
         c.friends = MakeFriends(c, 2500);
 
@@ -414,6 +418,7 @@ public static partial class Levels
         m.hpNode = Obj(name + " message HP bar", message.transform).transform;
         m.hpUI = Sprite(name + " message HP", m.hpNode);
         train.trainsMassage = m;
+        engine.AddComponent<TrainInvisibleOrVisible>().trainsMassage = m;
 
         train.trainsNodes = new TrainsNode[2];
         Transform ahead = engine.transform;
@@ -443,13 +448,12 @@ public static partial class Levels
     // An enemy plane as the scene holds it: WarPlane (not the player's), its HP, Enemy with lock and minimap point,
     // the body collider tagged Warplane (what the radar locks and the missile hits), the radar behind it that
     // sees a missile coming, and the chaff launcher. The scripts find a plane's WarPlane and Enemy at the root of
-    // what they hit, so the planes are roots of the scene (the route's warplane_AIs), there when route 1 is played.
+    // what they hit, so the planes are roots of the scene (the route's warplane_AIs), where only route 2's course meets them.
     static WarPlane EnemyPlane(Combat c, string name, Vector3 at, out RadarSystem_AI radar, out CChaffLauncher launcher)
     {
         GameObject g = Obj(name, null);
         g.transform.position = c.t.TransformPoint(at);
         g.transform.rotation = c.t.rotation;
-        g.SetActive(PlayerInformation.sceneRouteNum == 1);
         g.AddComponent<Renderer>();
         WarPlane plane = g.AddComponent<WarPlane>();
         plane.explosion_Prefab = c.kit.explosion;

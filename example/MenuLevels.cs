@@ -38,10 +38,11 @@ public static partial class Levels
     }
 
     // Each mission: { sceneType, level index (sceneIndex), route }
-    // Route 0 of a level is the clean race course, route 1 the combat course (for the boss level: Boss, Boss1).
+    // Route 0 of a level is the clean race course, route 1 the combat course, route 2 the combat course with enemy
+    // planes (for the boss level: Boss, Boss1).
     public static readonly int[][][] MapMissions = {
-        new[] { new[] { 0, 0, 0 }, new[] { 1, 0, 1 }, new[] { 2, 1, 1 }, new[] { 3, 0, 0 }, new[] { 0, 1, 0 }, new[] { 1, 0, 1 } },
-        new[] { new[] { 0, 2, 0 }, new[] { 2, 3, 1 }, new[] { 3, 2, 0 }, new[] { 1, 3, 1 } },
+        new[] { new[] { 0, 0, 0 }, new[] { 1, 0, 1 }, new[] { 2, 1, 2 }, new[] { 3, 0, 0 }, new[] { 0, 1, 0 }, new[] { 1, 0, 1 } },
+        new[] { new[] { 0, 2, 0 }, new[] { 2, 3, 2 }, new[] { 3, 2, 0 }, new[] { 1, 3, 1 } },
         new[] { new[] { 4, 4, 0 } },
         new[] { new[] { 4, 4, 1 } },
     };

@@ -51,14 +51,14 @@ public static partial class Levels
         ground.layer = GroundLayer;
         ground.AddComponent<Collider>().size = new Vector3(40000, 20, 40000);
 
-        sceneManager.routes = new Route[2];
+        sceneManager.routes = new Route[sceneIndex == 4 ? 2 : 3];
         for (int r = 0; r < sceneManager.routes.Length; r++)
             sceneManager.routes[r] = BuildRoute(r, sceneIndex, miniCheckPoint, sceneManager);
         LevelKit kit = new LevelKit { sceneManager = sceneManager, uiCamera = uiCam, explosion = explosion, missile = missile, miniCheckPoint = miniCheckPoint };
         for (int r = 0; r < sceneManager.routes.Length; r++)
         {
             if (sceneIndex == 4) BuildBoss(sceneManager.routes[r], r, kit);
-            else if (r == 1) BuildCombat(sceneManager.routes[r], sceneIndex, kit);
+            else if (r > 0) BuildCombat(sceneManager.routes[r], r, kit);
         }
         BuildDecor(sceneManager, missile);
         WatchMission(sceneManager, uiManager);
@@ -138,21 +138,17 @@ public static partial class Levels
         timer.timeUI_ms = Font("Time ms", timer.transform, "");
         gameScore.timer = timer;
         mission.timer = timer;
-        int type = PlayerInformation.sceneType;
         mission.raceRoot = Off(Obj("Race", m));
         mission.raceUI = Font("Race goal", mission.raceRoot.transform, "");
         mission.raceTargetCupUI = Sprite("Race target cup", mission.raceRoot.transform);
         mission.raceNowCupUI = Sprite("Race cup", mission.raceRoot.transform);
         mission.destroyRoot = Obj("Destroy", m);
-        mission.destroyRoot.SetActive(type == 1);
         mission.destroyCountUI = Font("Destroyed", mission.destroyRoot.transform, "");
         mission.destroyCupUI = Sprite("Destroy cup", mission.destroyRoot.transform);
         mission.shootDownRoot = Obj("ShootDown", m);
-        mission.shootDownRoot.SetActive(type == 2);
         mission.shootDownCountUI = Font("Shot down", mission.shootDownRoot.transform, "");
         mission.shootDownCupUI = Sprite("Shoot-down cup", mission.shootDownRoot.transform);
         mission.averageSpeedRoot = Obj("AverageSpeed", m);
-        mission.averageSpeedRoot.SetActive(type == 3);
         mission.averageSpeedTargetContent = Font("Avg speed goal", mission.averageSpeedRoot.transform, "");
         mission.averageSpeedContent = Font("Avg speed", mission.averageSpeedRoot.transform, "");
         mission.averageSpeedContent2 = Font("Avg speed decimals", mission.averageSpeedRoot.transform, "");
@@ -164,7 +160,7 @@ public static partial class Levels
             Watch(c.name, () => c.gameObject.activeInHierarchy && c.index != 0 ? (c.index == 11 ? "gold" : c.index == 13 ? "silver" : c.index == 10 ? "bronze" : "none") : null);
         }
         SceneCompletion completion = Obj("Completion", ui).AddComponent<SceneCompletion>();
-        completion.playerWarplane = Obj("CompletionMarker", completion.transform).transform;
+        completion.playerWarplane = Obj("CompletionMarker", completion.transform, 1, 0, 0).transform;
         Transform marker = completion.playerWarplane;
         Watch("Distance left", () => marker ? marker.localPosition.x.ToString("0%") : null);
         gameScore.sceneCompletion = completion;
@@ -287,6 +283,7 @@ public static partial class Levels
     static GameObject ShowPlane(int index, StartAnimation anim, SceneManager sceneManager, UIManager hud, CameraControl cameraControl)
     {
         GameObject g = Off(Obj(PlaneNames[index] + " show", anim.transform, 0, 0, 200));
+        g.tag = "Player"; // the player's plane while the real one waits
         g.AddComponent<Rigidbody>().isKinematic = true;
         WarPlane plane = g.AddComponent<WarPlane>();
         plane.playingButtonTouch = sceneManager.playingButtonTouch;

@@ -19,7 +19,8 @@ public class CombatJobTests
     }
 
     static void Until(Session s, Func<bool> done, float max = 40) { for (float t = 0; !done(); t += 0.5f) { Assert.True(t < max); s.Run("wait 0.5"); } }
-    static T Find<T>(string name) where T : class { return Engine.SceneObjects().First(g => g.name == name).GetComponent<T>(); }
+    // the object of that name on the route played (both combat courses hold the same objects) or at the scene's root
+    static T Find<T>(string name) where T : class { return Engine.SceneObjects().First(g => g.name == name && g.transform.root.gameObject.activeSelf).GetComponent<T>(); }
     static SceneManager Scene { get { return GameObject.FindWithTag("UICamera").GetComponent<SceneManager>(); } }
     static Transform FirstInRadar(WarPlane p) { return p.radarSystem.GetTarget().FirstOrDefault(); }
     static int Alive<T>() where T : Component { return Engine.SceneObjects().Count(g => g.activeInHierarchy && g.GetComponent<T>() != null); }
@@ -72,6 +73,24 @@ public class CombatJobTests
         UnityEngine.Object.Instantiate(Find<GAM2>("GAM2 1").rocket_Prefab, trigger.position, trigger.rotation);
         s.Run("wait 1");
         Assert.Equal(stoppedAt, gate.transform.localPosition.y);
+    }
+
+    // Enemy planes fly only on the shoot-down course: a destroy mission flown high, where they would be, and firing
+    // at what the radar locks ends with the cup of what it destroyed (3/6: bronze).
+    [Fact]
+    public void ADestroyMissionsCupFollowsOnlyWhatItDestroys()
+    {
+        TestSetup.Fresh();
+        UnityEngine.Random.InitState(1);
+        PlayerPrefs.SetString("sceneData0", "111111");
+        PlayerPrefs.SetString("Warplanes", "0000000");
+        PlayerPrefs.SetInt("Using", 4);
+        var s = new Session(new System.IO.StringWriter());
+        s.Start();
+        foreach (string c in ("wait 4;tap MapScene1;wait 1;tap Mission 1-2;wait 1;tap PlayButton;wait 6;press SpeedUpButton;tilt 0 -0.3 -1;wait 2;"
+            + "release SpeedUpButton;wait 1;tilt 0 0 -1;wait 2" + string.Concat(Enumerable.Repeat(";wait 2;tap FireButton;wait 1", 8)) + ";wait 20").Split(';')) s.Run(c);
+        Assert.True(Scene.mission.destroyCount == 3 && Scene.mission.shootDownCount == 0);
+        Assert.Equal("ACHIEVED BRONZE", Find<GameOverUIManager>("Results").missionInfoFont.text);
     }
 
     [Fact]
