@@ -210,7 +210,7 @@ public static partial class Levels
                 MainMenuSceneMission row = Obj(ml, gs.missionsContent.transform).AddComponent<MainMenuSceneMission>();
                 scene.missions[m] = row;
                 GameObject open = Off(gs.isBossScene ? Obj(ml + " open", row.transform) : Button(ml, row.transform));
-                open.transform.position += new Vector3(0, 0, -3);
+                open.transform.position = new Vector3(-4 + m * 10, 0, 7); // along the list, as far apart as its scroll steps (MissionPositionControl)
                 row.openMission = open;
                 row.lockMission = Off(Obj(ml + " lock", row.transform));
                 row.cupUI = Sprite(ml + " cup", row.transform);

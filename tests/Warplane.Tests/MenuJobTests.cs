@@ -95,7 +95,7 @@ public class MenuJobTests : System.IDisposable
     [Fact]
     public void Job4_ChooseAMission()
     {
-        var touch = Boot("sceneData0", "111111", "sceneData1", "1111");
+        var touch = Boot("sceneData0", "111111", "sceneData1", "1111", "TheLastMissionNum", 4, "TheLastSceneMissionNum", 4); // 1-5 played last
         GameScene scene1 = Obj("MapScene1").GetComponent<GameScene>();
         Run("tap MapScene1", "wait 1");
         Assert.True(scene1.missionsContent.activeSelf);
@@ -106,6 +106,8 @@ public class MenuJobTests : System.IDisposable
         Assert.True(touch.readyMenuRoot.activeSelf);
         Assert.Equal("  BEAT 6 ENEMIES", ready.goldMissionInfo.text);
         Assert.Equal("$12,000 $7,200 $720", string.Join(" ", ready.rewards_GoldInfo.text, ready.rewards_SilverInfo.text, ready.rewards_CopperInfo.text)); // bronze held: a fifth
+        Run("tap BackToMapMenuButton", "wait 1", "tap Mission 1-5", "wait 1"); // the list scrolled to it
+        Assert.Equal("     BEAT 0:55.00", ready.goldMissionInfo.text);
         Run("tap BackToMapMenuButton", "wait 1", "tap GameScene_Back", "wait 1");
         Assert.False(touch.readyMenuRoot.activeSelf);
         Run("tap MapScene3", "wait 1"); // the boss scene: straight to the ready menu
