@@ -71,8 +71,11 @@ public static partial class Levels
         sounds.backORClose = Clip("backORClose"); sounds.button = Clip("button"); sounds.hightLightMapButton = Clip("hightLightMapButton");
         sounds.mainmenuButton = Clip("mainmenuButton"); sounds.menuFlyin = Clip("menuFlyin"); sounds.openGarage = Clip("openGarage");
 
+        // the map's slider comes before the menu's touch, so it sees a finger lift before a scene tap hides it
+        GameObject missionsMenu = Obj("MissionsMenu", null), mapSlide = Obj("MapSlideTrigger", missionsMenu.transform, 0, 0, 50);
         GameObject touchObj = Obj("MainMenu", null);
         MainMenuButtonTouch touch = touchObj.AddComponent<MainMenuButtonTouch>();
+        touch.missionsMenuRoot = missionsMenu; touch.mapSlideTrigger = mapSlide;
         touch.bgm = Obj("BGM", null).AddComponent<AudioSource>();
         Watch("Music", () => touch.bgm ? (touch.bgm.isPlaying ? "playing" : "stopped") : null);
         touch.blackWall_Far = Wall("BlackWall_Far", null, 0.2f);
@@ -118,12 +121,10 @@ public static partial class Levels
 
     static void BuildMap(MainMenuButtonTouch touch)
     {
-        touch.missionsMenuRoot = Obj("MissionsMenu", null);
         GameObject map = Obj("Map", touch.missionsMenuRoot.transform);
         map.AddComponent<MapPositionControl>();
         Transform mapT = map.transform;
         Watch("Map position", () => mapT ? mapT.localPosition.x.ToString("0.0") : null);
-        touch.mapSlideTrigger = Obj("MapSlideTrigger", touch.missionsMenuRoot.transform, 0, 0, 50);
         touch.mapSlideTrigger.layer = 9;
         touch.mapSlideTrigger.AddComponent<Collider>().size = new Vector3(400, 64, 1);
         TouchSlideEffect_LeftRight slide = touch.mapSlideTrigger.AddComponent<TouchSlideEffect_LeftRight>();

@@ -115,6 +115,7 @@ public class MenuJobTests : System.IDisposable
         Assert.Equal("     BEAT BOSS", ready.goldMissionInfo.text);
         Assert.Equal("$100,000", ready.rewards_GoldInfo.text);
         Assert.Equal(4, PlayerInformation.sceneIndex);
+        Assert.Equal(-1.8f, Obj("Map").transform.localPosition.x, 3); // the map stays where it scrolled to
     }
 
     [Fact]
