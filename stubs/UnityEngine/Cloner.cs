@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (!original) throw new ArgumentException("Instantiate was given no object to clone.");
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>();
             List<Component> made = new List<Component>();

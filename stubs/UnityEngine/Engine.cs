@@ -246,7 +246,7 @@ namespace UnityEngine
         {
             if (!m.gameObject.activeInHierarchy)
             {
-                Debug.Log("Coroutine couldn't be started because the the game object '" + m.gameObject.name + "' is inactive!");
+                Debug.Log("No coroutine started: '" + m.gameObject.name + "' is inactive.");
                 return null;
             }
             Coroutine co = new Coroutine(m, routine);
