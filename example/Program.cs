@@ -14,7 +14,9 @@ public static class Program
         Session session = new Session(Console.Out);
         session.Start();
         string line;
-        while ((line = Console.ReadLine()) != null) session.Run(line);
+        while ((line = Console.ReadLine()) != null)
+            try { session.Run(line); }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine("missing or bad arguments: " + line.Trim()); }
         UnityEngine.Application.Quit();
     }
 }
