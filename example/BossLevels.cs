@@ -377,9 +377,9 @@ public static partial class Levels
         return a;
     }
 
-    static void WatchBossFlight(string label, GameObject g, Func<int> speed, SceneManager sceneManager)
+    static void WatchBossFlight(string label, GameObject g, Func<float> speed, SceneManager sceneManager)
     {
-        Watch(label + " speed", () => g.activeInHierarchy ? speed() / 100 * 100 + " km/h" : null);
+        Watch(label + " speed", () => g.activeInHierarchy ? Mathf.RoundToInt(speed() / 100) * 100 + " km/h" : null);
         Watch(label + " distance", () => g.activeInHierarchy && sceneManager.warPlane ? Mathf.RoundToInt(Vector3.Distance(g.transform.position, sceneManager.warPlane.transform.position) / 100) * 100 + " m" : null);
     }
 

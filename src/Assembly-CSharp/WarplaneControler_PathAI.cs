@@ -113,7 +113,7 @@ public class WarplaneControler_PathAI : MonoBehaviour
 
     public virtual void MoveToEndPath()
     {
-        SetPath(endPath, ignoreStartPathNodeCount);
+        SetPath(endPath, ignoreEndPathNodeCount);
         Hashtable args = new Hashtable();
         args.Add("path", pathPoints);
         args.Add("easeType", iTween.EaseType.linear);

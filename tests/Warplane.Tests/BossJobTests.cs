@@ -53,11 +53,11 @@ public class BossJobTests : System.IDisposable
         Assert.True(boss.bossEngineGuid00.All(e => !e.targetLock) && boss.bossLaser_Lefts.All(l => l.isActive));
         Run("tap FireButton;tap FireButton;wait 5;press SpeedUpButton;wait 17;release SpeedUpButton;wait 16;press SpeedDownButton;wait 1.3;release SpeedDownButton;wait 3.55;press SpeedDownButton;wait 0.5");
         Assert.True(boss.bossLaser_Lefts.All(l => !l) && boss.bossEngineGuid01.All(e => e.engineTrigger.enabled));
-        // the second pair, then (both sides' weapons gone) the third at once: the boss explodes, the mission is won
+        // the second pair, then (both sides' weapons gone) the third at once with its blue UAVs: the boss explodes, the mission is won
         Run("tap FireButton;tap FireButton;wait 5.2;tap FireButton;tap FireButton;wait 2;release SpeedDownButton;wait 12");
         Assert.True(boss.bossEngineGuid01.Concat(boss.bossEngineGuid02).All(e => !e.targetLock) && boss.smokePoints.All(p => p.activeSelf));
         Assert.Equal(3, boss.gameScore.IsDestroyBoss());
-        Assert.Equal(0, Count<UAV_Boss>(u => u.uavColor == 2));
+        Assert.Equal(2, Count<UAV_Boss>(u => u.uavColor == 2));
         Assert.Equal("ACHIEVED GOLD", Result);
         Assert.Equal("+ $166,000", The<GameOverUIManager>().missionRewardsFont.text);
         Assert.Equal("3", Saved("sceneData2"));
@@ -74,7 +74,7 @@ public class BossJobTests : System.IDisposable
         // its circle actions in turn: missiles, flak, UAVs; three hits bring it to 5 HP and its trigger actions run
         Run("press SpeedUpButton;wait 3;release SpeedUpButton;tap FireButton;tap FireButton;tap FireButton;wait 1");
         Assert.Equal(2, Count<Bullet_Flak>(f => true));
-        Run("wait 5");
+        Run("wait 6");
         Assert.True(Count<UAV_Boss>(u => u.uavColor == 0) == 2 && boss.transformationSwitch && boss.targetSpeed == 2000);
         Run("wait 5");
         Assert.Equal(2, Count<UAV_Boss>(u => u.uavColor == 1));

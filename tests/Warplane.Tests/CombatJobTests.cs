@@ -104,6 +104,8 @@ public class CombatJobTests
         Until(s, () => aag.discoverEnemy);
         Assert.Equal(1, Alive<Bullet_Flak>());
         Until(s, () => Alive<Rocket>() > 0);
+        var rockets = new System.Collections.Generic.HashSet<Rocket>(); // the launcher reloads and fires again
+        Until(s, () => { rockets.UnionWith(Engine.SceneObjects().Select(g => g.GetComponent<Rocket>()).Where(r => r && r.name == "Rocket(Clone)")); return rockets.Count > gam.gam_Guns.Length; });
         float aim = Quaternion.LookRotation(plane.transform.position - gam.turretNode.position).eulerAngles.y;
         Assert.InRange(Mathf.DeltaAngle(gam.turretNode.eulerAngles.y, aim), -5, 5);
         Until(s, () => hp.color.g < 1);
@@ -215,6 +217,41 @@ public class CombatJobTests
     }
 
     [Fact]
+    public void ARocketSpeedsUpAndABossMissileKeepsItsOwnSpeed()
+    {
+        TestSetup.Fresh();
+        Transform target = new GameObject("target").transform;
+        target.position = new Vector3(0, 0, 5000);
+        Rocket[] r = Enumerable.Range(0, 2).Select(i =>
+        {
+            Rocket x = Make<Rocket>("rocket", null, typeof(LensFlare), typeof(Light), typeof(Collider), typeof(ParticleSystem));
+            x.flare = x.GetComponent<LensFlare>(); x.pLight = x.GetComponent<Light>();
+            x.missileCollider = x.GetComponent<Collider>(); x.smoke = x.GetComponent<ParticleSystem>();
+            return x;
+        }).ToArray();
+        r[0].StartCoroutine(r[0].Initialize(target));
+        r[1].StartCoroutine(r[1].Initialize_Boss(target, target));
+        Engine.Run(1);
+        Assert.True(r[0].speed > 100);
+        Assert.Equal(2000, r[1].speed);
+    }
+
+    [Fact]
+    public void ATimedGateWhoseEquipmentIsHitBeforeItsStartTimeNeverMoves()
+    {
+        TestSetup.Fresh();
+        Gate gate = Make<Gate>("gate", null);
+        gate.min = -200;
+        gate.startTime = 1;
+        Equipment engine = Make<Equipment>("engine", gate.transform);
+        engine.gate = gate;
+        Engine.Run(0.5f);
+        engine.BeHit();
+        Engine.Run(2);
+        Assert.Equal(-200, gate.transform.localPosition.y);
+    }
+
+    [Fact]
     public void TheRadarListSkipsAndClearsDestroyedTargets()
     {
         TestSetup.Fresh();
@@ -230,6 +267,20 @@ public class CombatJobTests
         Engine.Step();
         Assert.Null(radar.GetFristTarget());
         Assert.Empty(radar.GetTarget());
+    }
+
+    // The end path is flown without its first two nodes, whatever the plane's own path skipped.
+    [Fact]
+    public void AnEnemyPlaneFliesOnToTheEndPathLessItsFirstTwoNodes()
+    {
+        TestSetup.Fresh();
+        WarplaneControler_PathAI ai = Make<WarplaneControler_PathAI>("enemy plane", null);
+        ai.enabled = false; // on no path here
+        ai.ignoreStartPathNodeCount = 1;
+        ai.endPath = Make<Path>("end path", null);
+        ai.endPath.pathNode = Enumerable.Range(0, 3).Select(i => new GameObject("node " + i).transform).ToArray();
+        ai.MoveToEndPath();
+        Assert.Equal(ai.endPath.pathNode.Skip(2), ai.pathPoints);
     }
 
     [Fact]

@@ -454,8 +454,8 @@ public class Boss : MonoBehaviour
 			}
 			else
 			{
-				LaunchLaser();
 				CancelInvoke("LaunchBlueUAV");
+				LaunchLaser();
 			}
 		}
 	}

@@ -82,7 +82,7 @@ public class TargetLock_Boss : MonoBehaviour
         float tt = (float)hp / maxHp;
         if (tt > 0.2f && tt <= 0.8f)
             hpUI.color = new Color(1, 1, 0, 0.5f);
-        else hpUI.color = new Color(1, 0, 0, 0.5f);
+        else if (tt <= 0.2f) hpUI.color = new Color(1, 0, 0, 0.5f);
     }
 
 }

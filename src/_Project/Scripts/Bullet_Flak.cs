@@ -16,7 +16,7 @@ public partial class Bullet_Flak : MonoBehaviour {
     }
 
     public virtual void Update() {
-        if (target) {
+        if (target && !beDestroy) {
             if ((this.transform.position - target.position).sqrMagnitude < 5000) {
                 DestroyWithExplosion();
             }

@@ -39,6 +39,7 @@ public class Gate : MonoBehaviour {
 	
 	public void StopGate()
     {
+    	CancelInvoke("StartGate");
     	start = false;
     }
     void Update()

@@ -262,7 +262,7 @@ public class WarplaneControler:MonoBehaviour
     }
     public void OpenFire()
     {
-        if(missileLaunchers != null)
+        if(missileLaunchers.Length > 0)
             StartCoroutine(LaunchMissile());
         else
             MachineGunFire();

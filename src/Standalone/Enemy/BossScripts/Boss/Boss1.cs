@@ -23,7 +23,7 @@ public class Boss1 : MonoBehaviour {
 	[HideInInspector]
 	public WarplaneControler playerWarplaneControler;
 	
-	public int speed = 600;
+	public float speed = 600;
 	public int targetSpeed = 600;
 	
 	public GameObject destroySmoke_Prefab;
@@ -77,7 +77,7 @@ public class Boss1 : MonoBehaviour {
 	}
 	
 	public void Update () {
-		speed = (int)Mathf.Lerp(speed,targetSpeed,Time.deltaTime);
+		speed = Mathf.Lerp(speed,targetSpeed,Time.deltaTime);
 		transform.Translate(new Vector3(0,0,speed/3.6f*Time.deltaTime));
 		
 		//移动与方向

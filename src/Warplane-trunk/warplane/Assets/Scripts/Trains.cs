@@ -43,14 +43,14 @@ public class Trains : MonoBehaviour
 	public Vector3 resetPosition;
 	public Vector3 resetEulerAngles;
 	public int resetpathIndex;
-	public int resetSpeed;
+	public float resetSpeed;
 	public virtual void Start ()
 	{
 		pathLength = path.pathNode.Length;
 		resetPosition = transform.position;
 		resetEulerAngles = transform.eulerAngles;
 		resetpathIndex = pathIndex;
-		resetSpeed = (int)speed;
+		resetSpeed = speed;
 	}
 
 	public virtual void StartMove ()
@@ -78,7 +78,7 @@ public class Trains : MonoBehaviour
 					if (pathIndex == pathLength - 11) {
 						if (!autoStart) {
 							isSpeedDown = true;
-							speedRatio = 69 / Vector3.Distance(transform.position, path.pathNode [pathLength - 1].position);
+							speedRatio = speed / Vector3.Distance(transform.position, path.pathNode [pathLength - 1].position);
 							if (!IsInvoking("SpeedDown")) {
 								InvokeRepeating("SpeedDown", 0.1f, 0.1f);
 							}

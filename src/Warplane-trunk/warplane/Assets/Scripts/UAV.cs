@@ -62,6 +62,8 @@ public class UAV : MonoBehaviour
 			pathIndex = pathIndexCopy;
 		}
 		CancelInvoke("Reload");
+		CancelInvoke("OpenFire");
+		CancelInvoke("LaunchLaser");
 		reloading = false;
 		targetLock.Reset();
 		uavFather.localPosition = startLocalPosition;

@@ -88,6 +88,7 @@ public class GAM : MonoBehaviour
             yield return new WaitForSeconds(1);
             g.OpenFire(target);
         }
+        Invoke("Reload", 2);
     }
 
     public void Reload()

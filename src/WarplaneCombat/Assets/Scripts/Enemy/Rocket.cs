@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Rocket : MonoBehaviour
 {
-    public int speed = 100;
+    public float speed = 100;
     
     public LensFlare flare;
     public Transform missileTrail;
@@ -83,6 +83,7 @@ public class Rocket : MonoBehaviour
         yield return new WaitForSeconds(0.7f);
 
         missileCollider.enabled = true;
+        CancelInvoke("SpeedUp");
         speed = 2000;
         target = hitPoint;
         target2 = targetEnemy;
@@ -127,7 +128,7 @@ public class Rocket : MonoBehaviour
 
     public void SpeedUp()
     {
-        speed += (int)(33 * Time.deltaTime);
+        speed += 33 * Time.deltaTime;
         if (speed >= 680)
         {
             speed = 680;
