@@ -72,6 +72,9 @@ public class MenuJobTests : System.IDisposable
     {
         var touch = Boot();
         Transform map = Obj("Map").transform;
+        Run("drag 300 320 900 660", "press MapSlideTrigger", "tap MapSlideTrigger", "wait 1"); // pulled past its end and off the screen's edge,
+        Assert.True(map.localPosition.x > 10); // then a finger holds it there, a second finger's tap aside
+        Run("release MapSlideTrigger", "wait 1");
         Run("drag 600 320 300 320");
         Assert.InRange(map.localPosition.x, -90f, -1f);
         Run("wait 1", "tap MapScene1", "wait 1", "drag 700 200 300 200"); // the mission list slides, then springs back

@@ -12,7 +12,7 @@ public class UpdateCup : MonoBehaviour
 	{
 		var cupCount = GetCupCount();
 		cupCountFont.text = RuntimeServices.op_Addition(cupCount, "/75");
-		if (PlayerInformation.setGoldCupCount)
+		if (!PlayerInformation.setGoldCupCount)
 		{
 			PlayerInformation.setGoldCupCount = true;
 			PlayerInformation.goldCupCount = cupCount;

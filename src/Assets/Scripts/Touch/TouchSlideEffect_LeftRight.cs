@@ -101,15 +101,15 @@ public class TouchSlideEffect_LeftRight : MonoBehaviour
 								ray = cam.ScreenPointToRay (Input.touches [i].position);
 								if (Physics.Raycast (ray, out hit, 1000f, layer)) {
 										Tension (slideTouchNowPosition.x, hit.point.x);
+								}
 										slideTouchIDMark = 99;
 								        if (touchEffectControler)
 				                            touchEffectControler.isSliding = false;
-								}
-						}
 						fingerExit = true;
 						touchMoving = false;
 						oldPosition = Vector3.zero;
 						ooldPosition = Vector3.zero;
+						}
 				}
 		}
 	}
