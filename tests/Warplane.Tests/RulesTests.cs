@@ -164,12 +164,12 @@ public class RulesTests
     }
 
     // Race 10/20/30 s, destroy 5/3/1, shoot down 3, average speed 800/700/600.
-    static Mission RunningMission()
+    static Mission RunningMission(int shootDown = 3)
     {
         TestSetup.Fresh();
         MissionInfo.SetMission(new[] { new SceneMissionInfo {
             raceTime_Gold = 10, raceTime_Silver = 20, raceTime_Copper = 30, destroy_Gold = 5, destroy_Silver = 3, destroy_Copper = 1,
-            shootDown = 3, averageSpeed_Gold = 800, averageSpeed_Silver = 700, averageSpeed_Copper = 600 } });
+            shootDown = shootDown, averageSpeed_Gold = 800, averageSpeed_Silver = 700, averageSpeed_Copper = 600 } });
         Mission mission = null;
         Engine.RegisterLevel("t", () =>
         {
@@ -218,13 +218,14 @@ public class RulesTests
     [InlineData(2, 2, 13)]
     [InlineData(3, 3, 11)]
     [InlineData(4, 3, 11)] // past gold: cup kept
-    public void ShootDownCountGivesCups(int shot, int grade, int cupSprite)
+    [InlineData(3, 2, 13, 4)] // four to shoot down: three is silver
+    public void ShootDownCountGivesCups(int shot, int grade, int cupSprite, int target = 3)
     {
-        Mission m = RunningMission();
+        Mission m = RunningMission(target);
         for (int i = 0; i < shot; i++) m.UpdateShootDownCount();
         Assert.Equal(grade, m.cup_Grade);
         Assert.Equal(cupSprite, m.shootDownCupUI.index);
-        Assert.Equal(shot + "/3", m.shootDownCountUI.text);
+        Assert.Equal(shot + "/" + target, m.shootDownCountUI.text);
     }
 
     [Theory]

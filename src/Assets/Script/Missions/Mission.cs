@@ -102,17 +102,17 @@ public class Mission : MonoBehaviour
         this.shootDownCount++;
         this.shootDownCountUI.text = shootDownCount + "/" + enemyPlaneCount;
 
-        if (this.shootDownCount == 3)
+        if (this.shootDownCount == this.enemyPlaneCount)
         {
             this.UpdateCup(1, this.shootDownCupUI);
             cup_Grade = 3;
         }
-        else if (this.shootDownCount == 2)
+        else if (this.shootDownCount == this.enemyPlaneCount - 1)
         {
             this.UpdateCup(2, this.shootDownCupUI);
             cup_Grade = 2;
         }
-        else if (this.shootDownCount == 1)
+        else if (this.shootDownCount == this.enemyPlaneCount - 2)
         {
             this.UpdateCup(3, this.shootDownCupUI);
             cup_Grade = 1;
