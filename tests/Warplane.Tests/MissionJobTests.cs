@@ -126,6 +126,7 @@ public class MissionJobTests : System.IDisposable
         Assert.Equal("ACHIEVED GOLD", results.missionInfoFont.text);
         Assert.Equal("+ $19,000", results.missionRewardsFont.text);
         Assert.Equal("$19,000", results.moneyFont.text);
+        Assert.True(Time.timeScale == 1 && !Plane.cameraControl.enabled); // the close-up is over
         Assert.True(Plane.transform.position.z > sm.route.endPoint.position.z + 300); // flying the end path
         Assert.Equal("300000", PlayerPrefs.GetString("sceneData0"));
         float best = PlayerPrefs.GetFloat("sceneData0Speed0");

@@ -252,7 +252,7 @@ public class CameraControl : MonoBehaviour
                 }
             }
 
-            if (closeUpPoint.localEulerAngles.y >= 160)
+            if (lerpYValue >= 160)
             {
                 this.enabled = false;
                 this.transform.parent = null;
@@ -333,7 +333,7 @@ public class CameraControl : MonoBehaviour
         Time.timeScale = Mathf.Lerp(Time.timeScale, 1, Time.deltaTime * 5);
         Time.fixedDeltaTime = 0.02F * Time.timeScale;
 
-        if (closeUpPoint.localEulerAngles.y >= 160)
+        if (lerpYValue >= 160)
             CancelInvoke("TimeSpeedUp");
     }
 
