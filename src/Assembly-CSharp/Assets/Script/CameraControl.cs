@@ -384,7 +384,7 @@ public class CameraControl : MonoBehaviour
         }
         else if (pos.x - shakeTarget.position.x < 0)
         {
-            maxShakeXPos = (-1 - Mathf.Clamp01(pos.x - shakeTarget.position.x) * 0.1f) * dis;
+            maxShakeXPos = (-1 - Mathf.Clamp(pos.x - shakeTarget.position.x, -1, 0) * 0.1f) * dis;
         }
         else if (pos.x - shakeTarget.position.x == 0)
         {
@@ -398,7 +398,7 @@ public class CameraControl : MonoBehaviour
         }
         else if (pos.y - shakeTarget.position.y < 0)
         {
-            maxShakeYPos = (-1 - Mathf.Clamp01(pos.y - shakeTarget.position.y) * 0.05f) * dis;
+            maxShakeYPos = (-1 - Mathf.Clamp(pos.y - shakeTarget.position.y, -1, 0) * 0.05f) * dis;
         }
         else if (pos.y - shakeTarget.position.y == 0)
         {
