@@ -412,6 +412,8 @@ public class CameraControl : MonoBehaviour
         shakeYPoint = maxShakeYPos;
         is_XBack = false;
         is_YBack = false;
+        CancelInvoke("LerpX");
+        CancelInvoke("LerpY");
         InvokeRepeating("LerpX", 0.02f, 0.02f);
         InvokeRepeating("LerpY", 0.02f, 0.02f);
     }
