@@ -58,7 +58,7 @@ public class CheckPoint : MonoBehaviour
     #region 第2个生命周期--- 第一次出现在摄像机的远平面与近平面之间
     public void OnBecameVisible()
     {
-        if (!stop)
+        if (!stop && !IsInvoking("UpdateCheckPointInfoHeight"))
             InvokeRepeating("UpdateCheckPointInfoHeight", 0.02f, 0.02f);
     }
 	#endregion
