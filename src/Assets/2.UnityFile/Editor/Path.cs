@@ -21,12 +21,6 @@ public class Path : MonoBehaviour
 			Reverse();
 		}
 		
-		if(isTToV)
-		{
-			//将路径点的Tansform转换为Vector3
-			TransformToVector3();
-		}
-		
 		if(showPath)
 		{
 			UnityScript.Lang.Array arr = new UnityScript.Lang.Array();
@@ -48,6 +42,12 @@ public class Path : MonoBehaviour
 			}
 			
 			pathNode = (Transform[])arr.ToBuiltin(typeof(Transform));
+		}
+		
+		if(isTToV)
+		{
+			//将路径点的Tansform转换为Vector3
+			TransformToVector3();
 		}
 	}
 
