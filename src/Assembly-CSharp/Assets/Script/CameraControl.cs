@@ -252,7 +252,7 @@ public class CameraControl : MonoBehaviour
                 }
             }
 
-            if (closeUpPoint.localEulerAngles.y >= 160)
+            if (lerpYValue >= 160)
             {
                 this.enabled = false;
                 this.transform.parent = null;
@@ -333,7 +333,7 @@ public class CameraControl : MonoBehaviour
         Time.timeScale = Mathf.Lerp(Time.timeScale, 1, Time.deltaTime * 5);
         Time.fixedDeltaTime = 0.02F * Time.timeScale;
 
-        if (closeUpPoint.localEulerAngles.y >= 160)
+        if (lerpYValue >= 160)
             CancelInvoke("TimeSpeedUp");
     }
 
@@ -384,7 +384,7 @@ public class CameraControl : MonoBehaviour
         }
         else if (pos.x - shakeTarget.position.x < 0)
         {
-            maxShakeXPos = (-1 - Mathf.Clamp01(pos.x - shakeTarget.position.x) * 0.1f) * dis;
+            maxShakeXPos = (-1 - Mathf.Clamp(pos.x - shakeTarget.position.x, -1, 0) * 0.1f) * dis;
         }
         else if (pos.x - shakeTarget.position.x == 0)
         {
@@ -398,7 +398,7 @@ public class CameraControl : MonoBehaviour
         }
         else if (pos.y - shakeTarget.position.y < 0)
         {
-            maxShakeYPos = (-1 - Mathf.Clamp01(pos.y - shakeTarget.position.y) * 0.05f) * dis;
+            maxShakeYPos = (-1 - Mathf.Clamp(pos.y - shakeTarget.position.y, -1, 0) * 0.05f) * dis;
         }
         else if (pos.y - shakeTarget.position.y == 0)
         {
@@ -412,6 +412,8 @@ public class CameraControl : MonoBehaviour
         shakeYPoint = maxShakeYPos;
         is_XBack = false;
         is_YBack = false;
+        CancelInvoke("LerpX");
+        CancelInvoke("LerpY");
         InvokeRepeating("LerpX", 0.02f, 0.02f);
         InvokeRepeating("LerpY", 0.02f, 0.02f);
     }
