@@ -51,7 +51,7 @@ public class UAV_Boss : MonoBehaviour
 
 	public virtual void Start()
 	{
-		warplaneControler = GameObject.FindWithTag("Player").GetComponent<WarplaneControler>();
+		warplaneControler = GameObject.FindWithTag("UICamera").GetComponent<SceneManager>().warPlane.warplaneControler;
 		target = warplaneControler.transform;
 		moveTarget = warplaneControler.warPlane.uavFollowPoint;
 		if (uavColor == 1)

@@ -103,13 +103,14 @@ public class BossJobTests : System.IDisposable
     }
 
     // Shot down just before the last engine goes: the game over started on the inactive plane starts nothing; the
-    // revive ends the mission and pays it once.
+    // revive ends the mission and pays it once. Blue UAVs launched while it is down find it all the same.
     [Fact]
     public void BossDestroyedWhileThePlaneIsDownPaysItsRewardOnce()
     {
         Play("MapScene3", false);
         Boss boss = The<Boss>();
         The<SceneManager>().warPlane.WarplaneBeDestroy();
+        boss.LaunchBlueUAV();
         for (int i = 0; i < 6; i++) boss.EngineBeDestroy();
         Run("wait 10");
         Assert.Equal("ACHIEVED GOLD", Result);
