@@ -42,16 +42,16 @@ public class BossJobTests : System.IDisposable
         // reached: rockets, the right lasers and yellow UAVs; its right side destroyed, it flees at once
         Run(ReachTheBoss);
         Assert.True(Count<Rocket>(r => true) == 2 && !boss.bossTrigger.enabled);
-        Run("release SpeedDownButton;wait 9");
+        Run("release SpeedDownButton;wait 9.5");
         Assert.True(Count<UAV_Boss>(u => u.uavColor == 0) == 2 && boss.bossLaser_Rights.All(l => l.isActive && l.state == 0));
         Run("tap FireButton;tap FireButton;wait 5");
         Assert.True(boss.bossLaser_Rights.All(l => !l) && boss.bossState == 1 && boss.bossTrigger.enabled && boss.targetSpeed > 2000);
         // chased and reached again, it opens its first engines; two missiles each destroy them, the left lasers open
-        Run("press SpeedUpButton;wait 17;release SpeedUpButton;wait 16;press SpeedDownButton;wait 1.3;release SpeedDownButton;wait 3.8");
+        Run("press SpeedUpButton;wait 17;release SpeedUpButton;wait 19.5;press SpeedDownButton;wait 1.3;release SpeedDownButton;wait 2.4");
         Assert.True(boss.bossEngineGuid00.All(e => e.engineTrigger.enabled && e.targetLock.gameObject.activeSelf) && !boss.bossTrigger.enabled);
         Run("press SpeedDownButton;wait 0.5;tap FireButton;tap FireButton;wait 6.55;release SpeedDownButton;wait 2");
         Assert.True(boss.bossEngineGuid00.All(e => !e.targetLock) && boss.bossLaser_Lefts.All(l => l.isActive));
-        Run("tap FireButton;tap FireButton;wait 5;press SpeedUpButton;wait 17;release SpeedUpButton;wait 16;press SpeedDownButton;wait 1.3;release SpeedDownButton;wait 3.55;press SpeedDownButton;wait 0.5");
+        Run("tap FireButton;tap FireButton;wait 5;press SpeedUpButton;wait 17;release SpeedUpButton;wait 19.5;press SpeedDownButton;wait 1.3;release SpeedDownButton;wait 2;press SpeedDownButton;wait 0.5");
         Assert.True(boss.bossLaser_Lefts.All(l => !l) && boss.bossEngineGuid01.All(e => e.engineTrigger.enabled));
         // the second pair, then (both sides' weapons gone) the third at once with its blue UAVs: the boss explodes, the mission is won
         Run("tap FireButton;tap FireButton;wait 5.2;tap FireButton;tap FireButton;wait 2;release SpeedDownButton;wait 12");

@@ -19,7 +19,7 @@ public class Boss : MonoBehaviour
 	[HideInInspector]
 	public WarplaneControler playerWarplaneControler;
 
-	public int speed = 600;
+	public float speed = 600;
 
 	public int targetSpeed = 500;
 
@@ -85,7 +85,7 @@ public class Boss : MonoBehaviour
 
 	public virtual void Update()
 	{	
-		speed = (int)Mathf.Lerp(speed, targetSpeed, Time.deltaTime);
+		speed = Mathf.Lerp(speed, targetSpeed, Time.deltaTime);
 		transform.Translate(new Vector3(0, 0, speed / 3.6f * Time.deltaTime));
 	}
 
