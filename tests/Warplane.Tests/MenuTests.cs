@@ -1,9 +1,9 @@
-// Jobs 1-8 (the menus), played through the example's levels with its typed commands.
+// The menus, played through the example's levels with its typed commands.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MenuJobTests : System.IDisposable
+public class MenuTests : System.IDisposable
 {
     readonly string prefsFile = TestSetup.Fresh();
     Session s;
@@ -30,7 +30,7 @@ public class MenuJobTests : System.IDisposable
     public void Dispose() { Assert.Empty(Debug.exceptions); }
 
     [Fact]
-    public void Job1_Splash()
+    public void Splash()
     {
         GoogleIAB.publicKey = null;
         s = new Session(new System.IO.StringWriter());
@@ -48,7 +48,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job2_MainMenuStart()
+    public void MainMenuStart()
     {
         var touch = Boot("sceneData0", "331111", "BGM", 1); // a cup on scene 1's mission 6
         Assert.True(Shown("Scene 2 open") && !Shown("Scene 2 lock") && !Shown("Scene 2 unlock hint"));
@@ -68,7 +68,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job3_MenuNavigation()
+    public void MenuNavigation()
     {
         var touch = Boot();
         Transform map = Obj("Map").transform;
@@ -96,7 +96,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job4_ChooseAMission()
+    public void ChooseAMission()
     {
         var touch = Boot("sceneData0", "111111", "sceneData1", "1111", "TheLastMissionNum", 4, "TheLastSceneMissionNum", 4); // 1-5 played last
         GameScene scene1 = Obj("MapScene1").GetComponent<GameScene>();
@@ -122,7 +122,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job5_Hangar()
+    public void Hangar()
     {
         var touch = Boot("Money", 100000);
         HangarMenu h = touch.hangarMenu;
@@ -145,7 +145,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job6_Store()
+    public void Store()
     {
         var touch = Boot();
         Run("tap StoreButton", "wait 1", "tap PayButton_0.99", "wait 1");
@@ -160,7 +160,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job7_Options()
+    public void Options()
     {
         var touch = Boot();
         Run("tap OptionsButton", "wait 1");
@@ -182,7 +182,7 @@ public class MenuJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job8_Play()
+    public void Play()
     {
         var touch = Boot("sceneData0", "110000", "Warplanes", "0011111");
         LoadingMenu loading = touch.loadingMenu;

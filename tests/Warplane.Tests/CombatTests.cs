@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CombatJobTests
+public class CombatTests
 {
     // From the example's start into a mission of scene 1 (those before it won), then 3 s of speeding up.
     static Session Play(string mission)
@@ -26,7 +26,7 @@ public class CombatJobTests
     static int Alive<T>() where T : Component { return Engine.SceneObjects().Count(g => g.activeInHierarchy && g.GetComponent<T>() != null); }
 
     [Fact]
-    public void Job12_ARedLockedTargetIsDestroyedByAMissileCountedAndMarkedAndAGateHitStops()
+    public void ARedLockedTargetIsDestroyedByAMissileCountedAndMarkedAndAGateHitStops()
     {
         Session s = Play("Mission 1-2");
         WarPlane plane = Scene.warPlane;
@@ -94,7 +94,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void Job13_DefencesFireAndWearThePlaneDownItExplodesAndRevivesAtTheCheckpointWithTheSceneReset()
+    public void DefencesFireAndWearThePlaneDownItExplodesAndRevivesAtTheCheckpointWithTheSceneReset()
     {
         Session s = Play("Mission 1-2");
         WarPlane plane = Scene.warPlane;
@@ -125,7 +125,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void Job14_PlanesFlyDropChaffAndAreShotDownUAVsComeInAndFireTheTrainRunsAndStops()
+    public void PlanesFlyDropChaffAndAreShotDownUAVsComeInAndFireTheTrainRunsAndStops()
     {
         Session s = Play("Mission 1-3");
         foreach (string c in new[] { "tilt 0 -0.3 -0.95", "wait 3", "tilt 0 0 -1" }) s.Run(c); // climb to the planes
@@ -162,7 +162,7 @@ public class CombatJobTests
         Assert.Empty(Debug.exceptions);
     }
 
-    // ---- the branches the jobs rest on ----
+    // ---- the branches that combat rests on ----
 
     static T Make<T>(string name, Transform parent, params Type[] more) where T : Component
     {

@@ -1,10 +1,10 @@
-// Job 15 (the boss fights), played through the example's boss level with its typed commands, and the branches
+// The boss fights, played through the example's boss level with its typed commands, and the branches
 // the fights rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BossJobTests : System.IDisposable
+public class BossTests : System.IDisposable
 {
     readonly string prefsFile = TestSetup.Fresh();
     Session s;
@@ -30,11 +30,11 @@ public class BossJobTests : System.IDisposable
     // Cruising up to the Boss's trigger, then slowing down behind it.
     const string ReachTheBoss = "press SpeedUpButton;wait 4;release SpeedUpButton;wait 7.1;press SpeedDownButton;wait 1.2";
 
-    public BossJobTests() { Debug.exceptions.Clear(); }
+    public BossTests() { Debug.exceptions.Clear(); }
     public void Dispose() { Assert.Empty(Debug.exceptions); }
 
     [Fact]
-    public void Job15_BossFightToTheEnd()
+    public void BossFightToTheEnd()
     {
         Play("MapScene3", true);
         Boss boss = The<Boss>();
@@ -65,7 +65,7 @@ public class BossJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job15_Boss1FightToTheEnd()
+    public void Boss1FightToTheEnd()
     {
         Play("MapScene4", true);
         Boss1 boss = The<Boss1>();
@@ -90,7 +90,7 @@ public class BossJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job15_PlayerDestroyedInTheBossLevelFails()
+    public void PlayerDestroyedInTheBossLevelFails()
     {
         Play("MapScene3", false);
         Run("tilt 0 0.5 -1;wait 10;tilt 0 0 -1;wait 10");

@@ -1,9 +1,9 @@
-// Jobs 9, 10, 11, 16, 17, 18 (a mission level), played through the example's levels with its typed commands.
+// A mission level, played through the example's levels with its typed commands.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MissionJobTests : System.IDisposable
+public class MissionTests : System.IDisposable
 {
     readonly string prefsFile = TestSetup.Fresh();
     Session s;
@@ -33,7 +33,7 @@ public class MissionJobTests : System.IDisposable
     public void Dispose() { Assert.Empty(Debug.exceptions); }
 
     [Fact]
-    public void Job9_MissionStart()
+    public void MissionStart()
     {
         Play("MapScene1", "Mission 1-1", "Using", 1, "Warplanes", "0011111");
         Assert.Equal("1", Application.loadedLevelName);
@@ -53,7 +53,7 @@ public class MissionJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job10_Fly()
+    public void Fly()
     {
         Play("MapScene1", "Mission 1-1");
         FlyOn();
@@ -70,7 +70,7 @@ public class MissionJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job11_Pause()
+    public void Pause()
     {
         Play("MapScene1", "Mission 1-1");
         FlyOn();
@@ -95,7 +95,7 @@ public class MissionJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job16_TheCourse()
+    public void TheCourse()
     {
         Play("MapScene1", "Mission 1-1");
         FlyOn();
@@ -115,7 +115,7 @@ public class MissionJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job17_RaceResults()
+    public void RaceResults()
     {
         Play("MapScene1", "Mission 1-1");
         FlyOn();
@@ -137,7 +137,7 @@ public class MissionJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job17_AverageSpeedResultsAndRestart()
+    public void AverageSpeedResultsAndRestart()
     {
         Play("MapScene1", "Mission 1-4", "sceneData0", "111000");
         FlyOn();
@@ -153,7 +153,7 @@ public class MissionJobTests : System.IDisposable
     }
 
     [Fact]
-    public void Job18_PathTools()
+    public void PathTools()
     {
         Play("MapScene1", "Mission 1-1");
         Run("wait 3");
