@@ -76,14 +76,14 @@ public class UAV_Boss : MonoBehaviour
 
 	public virtual void Active()
 	{
-		int num = UnityEngine.Random.Range(-39, 40);
+		int offsetX = UnityEngine.Random.Range(-39, 40);
 		Vector3 localPosition = transform.localPosition;
-		num = (int)(localPosition.x = num);
+		localPosition.x = offsetX;
 		transform.localPosition = localPosition;
-		int num2 = UnityEngine.Random.Range(-39, 40);
-		Vector3 localPosition2 = transform.localPosition;
-		num2 = (int)(localPosition2.y = num2);
-		transform.localPosition = localPosition2;
+		int offsetY = UnityEngine.Random.Range(-39, 40);
+		localPosition = transform.localPosition;
+		localPosition.y = offsetY;
+		transform.localPosition = localPosition;
 		startMove = true;
 		discoverEnemy = true;
 		bossInvisibleOrVisible.Show();
