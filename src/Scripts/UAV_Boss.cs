@@ -151,14 +151,14 @@ public class UAV_Boss : MonoBehaviour
 
 	public virtual void OpenFire()
 	{
-		Vector3 vector = TrajectoryComputation();
-		if (vector != Vector3.zero)
+		Vector3 aimPoint = TrajectoryComputation();
+		if (aimPoint != Vector3.zero)
 		{
 			if (uavColor == 0)
 			{
-				GameObject gameObject = (GameObject)Instantiate(bullet_Prefab, firePoint.position, firePoint.rotation);
-				gameObject.transform.LookAt(vector);
-				gameObject.rigidbody.velocity = gameObject.transform.TransformDirection(0, 0, muzzleVelocity);
+				GameObject bullet = (GameObject)Instantiate(bullet_Prefab, firePoint.position, firePoint.rotation);
+				bullet.transform.LookAt(aimPoint);
+				bullet.rigidbody.velocity = bullet.transform.TransformDirection(0, 0, muzzleVelocity);
 				Invoke("Reload", 2);
 			}
 			else if (uavColor == 1)
@@ -166,7 +166,7 @@ public class UAV_Boss : MonoBehaviour
 				startMove = false;
 				transform.parent = null;
 				rigidbody.isKinematic = false;
-				transform.LookAt(vector);
+				transform.LookAt(aimPoint);
 				rigidbody.velocity = transform.TransformDirection(0, 0, muzzleVelocity);
 			}
 		}
@@ -225,18 +225,18 @@ public class UAV_Boss : MonoBehaviour
 	public virtual Vector3 TrajectoryComputation()
 	{
 		Vector3 result = Vector3.zero;
-		Vector3 vector = firePoint.position - target.position;
-		Vector3 vector2 = target.TransformDirection(Vector3.forward);
-		float num = Vector3.Angle(vector, vector2);
-		float magnitude = vector.magnitude;
-		float num2 = 1 - Mathf.Pow(muzzleVelocity / (warplaneControler.speed / 3.6f), 2);
-		float num3 = -(2 * magnitude * Mathf.Cos(num * ((float)Math.PI / 180)));
-		float num4 = magnitude * magnitude;
-		float num5 = num3 * num3 - 4 * num2 * num4;
-		if (!(num5 < 0))
+		Vector3 targetToFirePoint = firePoint.position - target.position;
+		Vector3 targetForward = target.TransformDirection(Vector3.forward);
+		float angle = Vector3.Angle(targetToFirePoint, targetForward);
+		float magnitude = targetToFirePoint.magnitude;
+		float a = 1 - Mathf.Pow(muzzleVelocity / (warplaneControler.speed / 3.6f), 2);
+		float b = -(2 * magnitude * Mathf.Cos(angle * ((float)Math.PI / 180)));
+		float c = magnitude * magnitude;
+		float discriminant = b * b - 4 * a * c;
+		if (!(discriminant < 0))
 		{
-			float num6 = (0f - num3 - Mathf.Sqrt(num3 * num3 - 4 * num2 * num4)) / (2 * num2);
-			result = target.position + vector2 * num6;
+			float leadDistance = (0f - b - Mathf.Sqrt(b * b - 4 * a * c)) / (2 * a);
+			result = target.position + targetForward * leadDistance;
 		}
 		return result;
 	}
