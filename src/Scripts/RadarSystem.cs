@@ -21,9 +21,8 @@ public class RadarSystem : MonoBehaviour
 	{
 		if (PlayerInformation.sceneType == 4)
 		{
-			int num=2;
 			Vector3 localScale = transform.parent.localScale;
-			float num2 = (localScale.z = num);
+			localScale.z = 2;
 			transform.parent.localScale = localScale;
 		}
 	}
