@@ -59,17 +59,16 @@ public class RadarSystem_AI : MonoBehaviour
 	public virtual Transform[] GetTarget()
 	{
 		ClearNull();
-		return (Transform[])((Transform[])enemys.ToBuiltin(typeof(Transform)));
+		return (Transform[])enemys.ToBuiltin(typeof(Transform));
 	}
 
 	public virtual void ClearNull()
 	{
-		int num=default(int);
+		int nullCount = 0;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(enemys);
 		while (enumerator.MoveNext())
 		{
-			object objectArg=enumerator.Current;
-			object obj = objectArg;
+			object obj = enumerator.Current;
 			if (!(obj is Transform))
 			{
 				obj = RuntimeServices.Coerce(obj, typeof(Transform));
@@ -79,12 +78,12 @@ public class RadarSystem_AI : MonoBehaviour
 			{
 				continue;
 			}
-			num++;
+			nullCount++;
 		}
-		while (num > 0)
+		while (nullCount > 0)
 		{
 			enemys.Remove(null);
-			num--;
+			nullCount--;
 		}
 	}
 
