@@ -57,9 +57,8 @@ public class WarplaneControler_PathAI : MonoBehaviour
 
     public virtual void SetPath(Path p, int ignorePathNodeCount)
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        array = (UnityScript.Lang.Array)p.pathNode;
-        int num2 = 0;
+        UnityScript.Lang.Array array = (UnityScript.Lang.Array)p.pathNode;
+        int nullCount = 0;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(array);
         while (enumerator.MoveNext())
         {
@@ -72,13 +71,13 @@ public class WarplaneControler_PathAI : MonoBehaviour
             Transform transform = (Transform)current;
             if (!transform)
             {
-                num2++;
+                nullCount++;
             }
         }
 
-        while (num2 > 0)
+        while (nullCount > 0)
         {
-            num2--;
+            nullCount--;
             array.Remove(null);
         }
 
