@@ -158,19 +158,18 @@ public class UAV : MonoBehaviour
 	
 	public virtual void OpenFire ()
 	{
-		Vector3 vector = TrajectoryComputation();
-		if (vector != Vector3.zero) {
+		Vector3 aimPoint = TrajectoryComputation();
+		if (aimPoint != Vector3.zero) {
 			if (uavColor == 0) {
-				GameObject gameObject;
-				gameObject = (GameObject)Instantiate(bullet_Prefab, firePoint.position, firePoint.rotation);
-				gameObject.transform.LookAt(vector);
-				gameObject.rigidbody.velocity = gameObject.transform.TransformDirection(0, 0, muzzleVelocity);
+				GameObject bullet = (GameObject)Instantiate(bullet_Prefab, firePoint.position, firePoint.rotation);
+				bullet.transform.LookAt(aimPoint);
+				bullet.rigidbody.velocity = bullet.transform.TransformDirection(0, 0, muzzleVelocity);
 				Invoke("Reload", 2);
 			} else if (uavColor == 1) {
 				startMove = false;
 				transform.parent = null;
 				rigidbody.isKinematic = false;
-				transform.LookAt(vector);
+				transform.LookAt(aimPoint);
 				rigidbody.velocity = transform.TransformDirection(0, 0, muzzleVelocity);
 			}
 		} else {
