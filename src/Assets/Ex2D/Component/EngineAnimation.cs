@@ -15,8 +15,8 @@ public class EngineAnimation : MonoBehaviour {
 
     public void Update()
     {
-        float x =  Mathf.Lerp(engineTexture.color.a, randomValue, Time.deltaTime*speed);
-        engineTexture.color = new Color(engineTexture.color.r, engineTexture.color.g, engineTexture.color.b,x);
+        float alpha =  Mathf.Lerp(engineTexture.color.a, randomValue, Time.deltaTime*speed);
+        engineTexture.color = new Color(engineTexture.color.r, engineTexture.color.g, engineTexture.color.b,alpha);
         if(state == 1){
             if (engineTexture.color.a < 0.01f)
             {
