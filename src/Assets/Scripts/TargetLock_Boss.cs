@@ -77,12 +77,12 @@ public class TargetLock_Boss : MonoBehaviour
 
     public void UpdateHp(int maxHp, int hp)
     {
-        float temp = 0.03f / maxHp * hp;
-        hpNode.localScale = new Vector3(hpNode.localScale.x, temp, hpNode.localScale.z);
-        float tt = (float)hp / maxHp;
-        if (tt > 0.2f && tt <= 0.8f)
+        float hpBarHeight = 0.03f / maxHp * hp;
+        hpNode.localScale = new Vector3(hpNode.localScale.x, hpBarHeight, hpNode.localScale.z);
+        float hpRatio = (float)hp / maxHp;
+        if (hpRatio > 0.2f && hpRatio <= 0.8f)
             hpUI.color = new Color(1, 1, 0, 0.5f);
-        else if (tt <= 0.2f) hpUI.color = new Color(1, 0, 0, 0.5f);
+        else if (hpRatio <= 0.2f) hpUI.color = new Color(1, 0, 0, 0.5f);
     }
 
 }
