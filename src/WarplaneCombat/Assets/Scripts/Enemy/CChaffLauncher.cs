@@ -11,14 +11,14 @@ public class CChaffLauncher : MonoBehaviour
         if (!isReloading)
         {
             isReloading = true;
-            GameObject go = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);//产生干扰弹
-            StartCoroutine(go.GetComponent<CChaff>().InitializeCChaff());
+            GameObject firstChaff = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);//产生干扰弹
+            StartCoroutine(firstChaff.GetComponent<CChaff>().InitializeCChaff());
             yield return new WaitForSeconds(0.5f);
-            GameObject go1 = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
-            StartCoroutine(go1.GetComponent<CChaff>().InitializeCChaff());
+            GameObject secondChaff = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
+            StartCoroutine(secondChaff.GetComponent<CChaff>().InitializeCChaff());
             yield return new WaitForSeconds(0.5f);
-            GameObject go2 = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
-            StartCoroutine(go2.GetComponent<CChaff>().InitializeCChaff());
+            GameObject thirdChaff = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
+            StartCoroutine(thirdChaff.GetComponent<CChaff>().InitializeCChaff());
         }
     }
 
@@ -27,14 +27,14 @@ public class CChaffLauncher : MonoBehaviour
         if (!isReloading)
         {
             isReloading = true;
-            GameObject go = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);//产生干扰弹
-            StartCoroutine(go.GetComponent<CChaff>().InitializeCChaff(velocity));
+            GameObject firstChaff = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);//产生干扰弹
+            StartCoroutine(firstChaff.GetComponent<CChaff>().InitializeCChaff(velocity));
             yield return new WaitForSeconds(0.5f);
-            GameObject go1 = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
-            StartCoroutine(go1.GetComponent<CChaff>().InitializeCChaff(velocity));
+            GameObject secondChaff = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
+            StartCoroutine(secondChaff.GetComponent<CChaff>().InitializeCChaff(velocity));
             yield return new WaitForSeconds(0.5f);
-            GameObject go2 = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
-            StartCoroutine(go2.GetComponent<CChaff>().InitializeCChaff(velocity));
+            GameObject thirdChaff = (GameObject)Instantiate(cChaff_Prefab, transform.position, transform.rotation);
+            StartCoroutine(thirdChaff.GetComponent<CChaff>().InitializeCChaff(velocity));
         }
     }
 
