@@ -70,10 +70,10 @@ public class UAV_Beifen : MonoBehaviour
 
 	public virtual void AimAtTarget ()
 	{
-		float y = Quaternion.LookRotation(target.position - turretNode.position).eulerAngles.y;
-		var local = turretNode.eulerAngles;
-		local.y = y;
-		turretNode.eulerAngles = local;
+		float aimYaw = Quaternion.LookRotation(target.position - turretNode.position).eulerAngles.y;
+		var turretAngles = turretNode.eulerAngles;
+		turretAngles.y = aimYaw;
+		turretNode.eulerAngles = turretAngles;
 	}
 
 	public virtual void OpenFire ()
