@@ -13,13 +13,10 @@ public class BeHitSmokeEffect : MonoBehaviour
 
 	public virtual void StartSmoke()
 	{
-		const int a = 1;
 		var particleSystem = base.particleSystem;
 		var startColor = base.particleSystem.startColor;
-		float a2;
-		startColor.a = a2 = a;
-		Color startColor3;
-		particleSystem.startColor = startColor3 = startColor;
+		startColor.a = 1;
+		particleSystem.startColor = startColor;
 		if (IsInvoking("PlaySmoke") == false)
 		{
 			base.particleSystem.Play();
@@ -29,24 +26,19 @@ public class BeHitSmokeEffect : MonoBehaviour
 
 	public virtual void PlaySmoke()
 	{
-		float a2 = Mathf.Clamp(base.particleSystem.startColor.a - 0.1f * Time.deltaTime, 0.1f, 1f);
+		float alpha = Mathf.Clamp(base.particleSystem.startColor.a - 0.1f * Time.deltaTime, 0.1f, 1f);
 		var particleSystem = base.particleSystem;
 		var startColor = base.particleSystem.startColor;
-		float a4;
-		startColor.a = a4 = a2;
-		Color startColor3;
-		particleSystem.startColor = startColor3 = startColor;
+		startColor.a = alpha;
+		particleSystem.startColor = startColor;
 	}
 
 	public virtual void StartSmoke1()
 	{
-		var a = 1;
 		var particleSystem = base.particleSystem;
 		var startColor = base.particleSystem.startColor;
-		float a2;
-		startColor.a = a2 = a;
-		Color startColor3;
-		particleSystem.startColor = startColor3 = startColor;
+		startColor.a = 1;
+		particleSystem.startColor = startColor;
 		if (IsInvoking("PlaySmoke1") == false)
 		{
 			base.particleSystem.Play();
@@ -56,13 +48,11 @@ public class BeHitSmokeEffect : MonoBehaviour
 
 	public virtual void PlaySmoke1()
 	{
-		float a2 = base.particleSystem.startColor.a - 0.1f * Time.deltaTime;
+		float alpha = base.particleSystem.startColor.a - 0.1f * Time.deltaTime;
 		var particleSystem = base.particleSystem;
 		var startColor = base.particleSystem.startColor;
-		float a4;
-		startColor.a = a4 = a2;
-		Color startColor3;
-		particleSystem.startColor = startColor3 = startColor;
+		startColor.a = alpha;
+		particleSystem.startColor = startColor;
 		if (base.particleSystem.startColor.a <= 0.01f)
 		{
 			base.particleSystem.Stop();
