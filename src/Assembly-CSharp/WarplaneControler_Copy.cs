@@ -93,21 +93,21 @@ public class WarplaneControler_Copy : MonoBehaviour
                 SetCorrectionY();
             }
 
-            float num = -Input.acceleration.x * 90;
-            float z2 = Mathf.LerpAngle(transform.eulerAngles.z, num, Time.deltaTime * 5);
+            float rollAngle = -Input.acceleration.x * 90;
+            float z = Mathf.LerpAngle(transform.eulerAngles.z, rollAngle, Time.deltaTime * 5);
             Vector3 eulerAngles = transform.eulerAngles;
-            eulerAngles.z = z2;
+            eulerAngles.z = z;
             transform.eulerAngles = eulerAngles;
-            float num2 = Mathf.Clamp((Input.acceleration.y - correctionY + AccelerationYIncrement()) * 1.6f * RatioY() *
+            float pitchAngle = Mathf.Clamp((Input.acceleration.y - correctionY + AccelerationYIncrement()) * 1.6f * RatioY() *
                                      initialAccelerationYReverse * 45, -45, 45);
-            float x = Mathf.LerpAngle(transform.eulerAngles.x, num2, Time.deltaTime * 1);
-            Vector3 eulerAngles2 = transform.eulerAngles;
-            eulerAngles2.x = x;
-            transform.eulerAngles = eulerAngles2;
+            float x = Mathf.LerpAngle(transform.eulerAngles.x, pitchAngle, Time.deltaTime * 1);
+            eulerAngles = transform.eulerAngles;
+            eulerAngles.x = x;
+            transform.eulerAngles = eulerAngles;
             float y = transform.eulerAngles.y - Mathf.Lerp(0, -Input.acceleration.x * 15, Time.deltaTime * 5);
-            Vector3 eulerAngles3 = transform.eulerAngles;
-            eulerAngles3.y = y;
-            transform.eulerAngles = eulerAngles3;
+            eulerAngles = transform.eulerAngles;
+            eulerAngles.y = y;
+            transform.eulerAngles = eulerAngles;
             changeY = transform.localEulerAngles.x;
             if (!(changeY < 90))
             {
@@ -121,44 +121,44 @@ public class WarplaneControler_Copy : MonoBehaviour
             rigidbody.velocity = Vector3.zero;
             if (airfoils_Front_L)
             {
-                float num3 = Mathf.LerpAngle(airfoils_Front_L.localEulerAngles.x, Mathf.Clamp(num * 2, -45, 45),
+                float frontLeftX = Mathf.LerpAngle(airfoils_Front_L.localEulerAngles.x, Mathf.Clamp(rollAngle * 2, -45, 45),
                                              Time.deltaTime * 10);
                 Vector3 localEulerAngles = airfoils_Front_L.localEulerAngles;
-                localEulerAngles.x = num3;
+                localEulerAngles.x = frontLeftX;
                 airfoils_Front_L.localEulerAngles = localEulerAngles;
-                float num4 = Mathf.LerpAngle(airfoils_Front_R.localEulerAngles.x, Mathf.Clamp(-num * 2, -45, 45),
+                float frontRightX = Mathf.LerpAngle(airfoils_Front_R.localEulerAngles.x, Mathf.Clamp(-rollAngle * 2, -45, 45),
                                              Time.deltaTime * 10);
-                Vector3 localEulerAngles2 = airfoils_Front_R.localEulerAngles;
-                localEulerAngles2.x = num4;
-                airfoils_Front_R.localEulerAngles = localEulerAngles2;
-                float num5 = (0 - num) + num2;
-                float num6 = 0 + num + num2;
-                if (!(num5 <= airfoils_BackLimit) && !(num5 >= 180))
+                localEulerAngles = airfoils_Front_R.localEulerAngles;
+                localEulerAngles.x = frontRightX;
+                airfoils_Front_R.localEulerAngles = localEulerAngles;
+                float backLeftTarget = (0 - rollAngle) + pitchAngle;
+                float backRightTarget = 0 + rollAngle + pitchAngle;
+                if (!(backLeftTarget <= airfoils_BackLimit) && !(backLeftTarget >= 180))
                 {
-                    num5 = airfoils_BackLimit;
+                    backLeftTarget = airfoils_BackLimit;
                 }
-                else if (!(num5 <= -180) && !(num5 >= -airfoils_BackLimit))
+                else if (!(backLeftTarget <= -180) && !(backLeftTarget >= -airfoils_BackLimit))
                 {
-                    num5 = -airfoils_BackLimit;
-                }
-
-                if (!(num6 <= airfoils_BackLimit) && !(num6 >= 180))
-                {
-                    num6 = airfoils_BackLimit;
-                }
-                else if (!(num6 <= -180) && !(num6 >= -airfoils_BackLimit))
-                {
-                    num6 = -airfoils_BackLimit;
+                    backLeftTarget = -airfoils_BackLimit;
                 }
 
-                float num7 = Mathf.LerpAngle(airfoils_Back_L.localEulerAngles.x, -num5, Time.deltaTime * 10);
-                Vector3 localEulerAngles3 = airfoils_Back_L.localEulerAngles;
-                localEulerAngles3.x = num7;
-                airfoils_Back_L.localEulerAngles = localEulerAngles3;
-                float num8 = Mathf.LerpAngle(airfoils_Back_R.localEulerAngles.x, -num6, Time.deltaTime * 10);
-                Vector3 localEulerAngles4 = airfoils_Back_R.localEulerAngles;
-                localEulerAngles4.x = num8;
-                airfoils_Back_R.localEulerAngles = localEulerAngles4;
+                if (!(backRightTarget <= airfoils_BackLimit) && !(backRightTarget >= 180))
+                {
+                    backRightTarget = airfoils_BackLimit;
+                }
+                else if (!(backRightTarget <= -180) && !(backRightTarget >= -airfoils_BackLimit))
+                {
+                    backRightTarget = -airfoils_BackLimit;
+                }
+
+                float backLeftX = Mathf.LerpAngle(airfoils_Back_L.localEulerAngles.x, -backLeftTarget, Time.deltaTime * 10);
+                localEulerAngles = airfoils_Back_L.localEulerAngles;
+                localEulerAngles.x = backLeftX;
+                airfoils_Back_L.localEulerAngles = localEulerAngles;
+                float backRightX = Mathf.LerpAngle(airfoils_Back_R.localEulerAngles.x, -backRightTarget, Time.deltaTime * 10);
+                localEulerAngles = airfoils_Back_R.localEulerAngles;
+                localEulerAngles.x = backRightX;
+                airfoils_Back_R.localEulerAngles = localEulerAngles;
             }
         }
 
