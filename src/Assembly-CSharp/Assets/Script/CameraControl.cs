@@ -201,14 +201,10 @@ public class CameraControl : MonoBehaviour
     {
         if (!closeUp)
         {
-            float z = 0;
-            this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, z);
-            float x = 0;
-            this.transform.eulerAngles = new Vector3(x, this.transform.eulerAngles.y, this.transform.eulerAngles.z);
-            float y = 0;
-            this.transform.localEulerAngles = new Vector3(this.transform.localEulerAngles.x, y, this.transform.localEulerAngles.z);
-            float localX = 0;
-            this.transform.localPosition = new Vector3(localX, this.transform.localPosition.y, this.transform.localPosition.z);
+            this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, 0);
+            this.transform.eulerAngles = new Vector3(0, this.transform.eulerAngles.y, this.transform.eulerAngles.z);
+            this.transform.localEulerAngles = new Vector3(this.transform.localEulerAngles.x, 0, this.transform.localEulerAngles.z);
+            this.transform.localPosition = new Vector3(0, this.transform.localPosition.y, this.transform.localPosition.z);
             float posY = closeUpTarget.position.y + 3;
             this.transform.position = new Vector3(this.transform.position.x, posY, this.transform.position.z);
             float posZ = Mathf.Lerp(transform.localPosition.z, fieldOfViewValue, Time.deltaTime * speed);
@@ -217,13 +213,10 @@ public class CameraControl : MonoBehaviour
         }
         else
         {
-            float z = 0;
-            this.closeUpPoint.eulerAngles = new Vector3(closeUpPoint.eulerAngles.x, closeUpPoint.eulerAngles.y, z);
-            float x = 0;
-            this.closeUpPoint.eulerAngles = new Vector3(x, closeUpPoint.eulerAngles.y, closeUpPoint.eulerAngles.z);
+            this.closeUpPoint.eulerAngles = new Vector3(closeUpPoint.eulerAngles.x, closeUpPoint.eulerAngles.y, 0);
+            this.closeUpPoint.eulerAngles = new Vector3(0, closeUpPoint.eulerAngles.y, closeUpPoint.eulerAngles.z);
             lerpYValue = Mathf.LerpAngle(lerpYValue, 160f, Time.deltaTime * 60 / (160 - lerpYValue));
-            float l = lerpYValue;
-            closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, l, closeUpPoint.localEulerAngles.z);
+            closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, lerpYValue, closeUpPoint.localEulerAngles.z);
 
             if (!isTimeSpeedDown)
             {
@@ -265,12 +258,9 @@ public class CameraControl : MonoBehaviour
     public void CloseUp()
     {
         cam.cullingMask = -1072693743;
-        float z = 0;
-        closeUpPoint.eulerAngles = new Vector3(closeUpPoint.eulerAngles.x, closeUpPoint.eulerAngles.y, z);
-        float x = 0;
-        closeUpPoint.eulerAngles = new Vector3(x, closeUpPoint.eulerAngles.y, closeUpPoint.eulerAngles.z);
-        float y = 0;
-        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, y, closeUpPoint.localEulerAngles.z);
+        closeUpPoint.eulerAngles = new Vector3(closeUpPoint.eulerAngles.x, closeUpPoint.eulerAngles.y, 0);
+        closeUpPoint.eulerAngles = new Vector3(0, closeUpPoint.eulerAngles.y, closeUpPoint.eulerAngles.z);
+        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, 0, closeUpPoint.localEulerAngles.z);
         transform.parent = closeUpPoint;
         transform.localPosition = closeUpLocalPosition;
         transform.localEulerAngles = closeUpLocalRotation;
@@ -278,8 +268,7 @@ public class CameraControl : MonoBehaviour
         lerpYValue = 30;
 
 
-        float lerpY = 30;
-        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, lerpY, closeUpPoint.localEulerAngles.z);
+        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, 30, closeUpPoint.localEulerAngles.z);
 
 
         Time.timeScale = 0.5f;
@@ -295,12 +284,9 @@ public class CameraControl : MonoBehaviour
         closeUpPoint.parent = this.closeUpTarget;
         closeUpPoint.localPosition = Vector3.zero;
 
-        float z = 0;
-        closeUpPoint.eulerAngles = new Vector3(closeUpPoint.eulerAngles.x, closeUpPoint.eulerAngles.y, z);
-        float x = 0;
-        closeUpPoint.eulerAngles = new Vector3(x, closeUpPoint.eulerAngles.y, closeUpPoint.eulerAngles.z);
-        float y = 0;
-        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, y, closeUpPoint.localEulerAngles.z);
+        closeUpPoint.eulerAngles = new Vector3(closeUpPoint.eulerAngles.x, closeUpPoint.eulerAngles.y, 0);
+        closeUpPoint.eulerAngles = new Vector3(0, closeUpPoint.eulerAngles.y, closeUpPoint.eulerAngles.z);
+        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, 0, closeUpPoint.localEulerAngles.z);
         transform.parent = closeUpPoint;
         transform.localPosition = closeUpStartLocalPosition;
         transform.localEulerAngles = closeUpLocalRotation;
@@ -308,8 +294,7 @@ public class CameraControl : MonoBehaviour
         lerpYValue = 30;
 
 
-        float lerpY = 30;
-        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, lerpY, closeUpPoint.localEulerAngles.z);
+        closeUpPoint.localEulerAngles = new Vector3(closeUpPoint.localEulerAngles.x, 30, closeUpPoint.localEulerAngles.z);
 
 
         Time.timeScale = 0.5f;
@@ -339,8 +324,7 @@ public class CameraControl : MonoBehaviour
 
     public void ITweenValueToCallBack(float f)
     {
-        float y = f;
-        closeUpPoint.localPosition = new Vector3(closeUpPoint.localPosition.x, y, closeUpPoint.localPosition.z);
+        closeUpPoint.localPosition = new Vector3(closeUpPoint.localPosition.x, f, closeUpPoint.localPosition.z);
     }
 
 	/// <summary>
