@@ -134,28 +134,28 @@ public class PlayingButtonTouch : MonoBehaviour
                         if (hit.collider.name == "SpeedUpButton")
                         {
                             isSpeedUp = true;
-                            Color color;
-                            color = speedUpButton.color;
-                            color.a = 1f;
-                            speedUpButton.color = color;
+                            Color speedUpColor;
+                            speedUpColor = speedUpButton.color;
+                            speedUpColor.a = 1f;
+                            speedUpButton.color = speedUpColor;
                         }
 
                         if (hit.collider.name == "SpeedDownButton")
                         {
                             isSpeedDown = true;
-                            Color color2;
-                            color2 = speedDownButton.color;
-                            color2.a = 1f;
-                            speedDownButton.color = color2;
+                            Color speedDownColor;
+                            speedDownColor = speedDownButton.color;
+                            speedDownColor.a = 1f;
+                            speedDownButton.color = speedDownColor;
                         }
 
                         if (hit.collider.name == "FireButton")
                         {
                             warplaneControler.OpenFire();
-                            Color color3;
-                            color3 = fireButton.color;
-                            color3.a = 1f;
-                            fireButton.color = color3;
+                            Color fireColor;
+                            fireColor = fireButton.color;
+                            fireColor.a = 1f;
+                            fireButton.color = fireColor;
                         }
                     }
                 }
@@ -163,29 +163,29 @@ public class PlayingButtonTouch : MonoBehaviour
                 if (Input.touches[i].phase == TouchPhase.Ended)
                 {
                     ray = cam.ScreenPointToRay(Input.touches[i].position);
-                    bool anyHit2;
-                    anyHit2 = Physics.Raycast(ray, out hit, 100f, layer);
-                    if (anyHit2)
+                    bool anyHit;
+                    anyHit = Physics.Raycast(ray, out hit, 100f, layer);
+                    if (anyHit)
                     {
                         if (hit.collider.name == "FireButton")
                         {
-                            Color color4;
-                            color4 = fireButton.color;
-                            color4.a = 0.7f;
-                            fireButton.color = color4;
+                            Color fireColor;
+                            fireColor = fireButton.color;
+                            fireColor.a = 0.7f;
+                            fireButton.color = fireColor;
                         }
                         else
                         {
                             isSpeedUp = false;
                             isSpeedDown = false;
-                            Color color5;
-                            color5 = speedUpButton.color;
-                            color5.a = 0.7f;
-                            speedUpButton.color = color5;
-                            Color color6;
-                            color6 = speedDownButton.color;
-                            color6.a = 0.7f;
-                            speedDownButton.color = color6;
+                            Color speedUpColor;
+                            speedUpColor = speedUpButton.color;
+                            speedUpColor.a = 0.7f;
+                            speedUpButton.color = speedUpColor;
+                            Color speedDownColor;
+                            speedDownColor = speedDownButton.color;
+                            speedDownColor.a = 0.7f;
+                            speedDownButton.color = speedDownColor;
                             warplaneControler.NormalSpeed();
                             if (hit.collider.gameObject == touchingButton)
                             {
@@ -236,14 +236,14 @@ public class PlayingButtonTouch : MonoBehaviour
                     {
                         isSpeedUp = false;
                         isSpeedDown = false;
-                        Color color7;
-                        color7 = speedUpButton.color;
-                        color7.a = 0.7f;
-                        speedUpButton.color = color7;
-                        Color color8;
-                        color8 = speedDownButton.color;
-                        color8.a = 0.7f;
-                        speedDownButton.color = color8;
+                        Color speedUpColor;
+                        speedUpColor = speedUpButton.color;
+                        speedUpColor.a = 0.7f;
+                        speedUpButton.color = speedUpColor;
+                        Color speedDownColor;
+                        speedDownColor = speedDownButton.color;
+                        speedDownColor.a = 0.7f;
+                        speedDownButton.color = speedDownColor;
                         warplaneControler.NormalSpeed();
                     }
 
