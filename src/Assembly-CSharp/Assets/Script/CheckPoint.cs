@@ -42,9 +42,9 @@ public class CheckPoint : MonoBehaviour
 
                 miniCheckPoint = (Instantiate(miniCheckPoint_Prefab) as GameObject).GetComponent<MiniCheckPointState>();
                 miniCheckPoint.transform.parent = checkPointsFather;
-                float distance = Vector3.Distance(startPoint.position, endPoint.position);
-                float distance2 = Vector3.Distance(transform.position, endPoint.position);
-                miniCheckPoint.transform.localPosition = new Vector3(Mathf.Clamp(10 / distance * distance2 - 10, -10, 0), 0, 0);
+                float totalDistance = Vector3.Distance(startPoint.position, endPoint.position);
+                float remainingDistance = Vector3.Distance(transform.position, endPoint.position);
+                miniCheckPoint.transform.localPosition = new Vector3(Mathf.Clamp(10 / totalDistance * remainingDistance - 10, -10, 0), 0, 0);
             }
             else if (PlayerInformation.sceneType == (int)UtilityScript.SceneType.Evade
                 || (PlayerInformation.sceneType == (int)UtilityScript.SceneType.Combat))
@@ -75,20 +75,17 @@ public class CheckPoint : MonoBehaviour
 
         if (distanceRatio * distance < 1.1f)
         {
-            float y = distanceRatio * distance;
-            Color color = checkPointInfo.botColor;
-            color.a = y;
-            checkPointInfo.botColor = color;
+            Color botColor = checkPointInfo.botColor;
+            botColor.a = distanceRatio * distance;
+            checkPointInfo.botColor = botColor;
 
-            float y2 = distanceRatio * distance;
-            Color color2 = checkPointInfo.topColor;
-            color2.a = y2;
-            checkPointInfo.topColor = color2;
+            Color topColor = checkPointInfo.topColor;
+            topColor.a = distanceRatio * distance;
+            checkPointInfo.topColor = topColor;
 
-            float y3 = distanceRatio * 0.1f * distance;
-            Color color3 = checkPointInfo.outlineColor;
-            color3.a = y3;
-            checkPointInfo.outlineColor = color3;
+            Color outlineColor = checkPointInfo.outlineColor;
+            outlineColor.a = distanceRatio * 0.1f * distance;
+            checkPointInfo.outlineColor = outlineColor;
         }
         else
         {
