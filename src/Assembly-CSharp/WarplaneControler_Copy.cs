@@ -35,7 +35,7 @@ public class WarplaneControler_Copy : MonoBehaviour
 
     private float ratioYDown;
 
-    private bool one;
+    private bool firstFrame;
 
     private bool start;
 
@@ -54,7 +54,7 @@ public class WarplaneControler_Copy : MonoBehaviour
     public int airfoils_BackLimit;
     public WarplaneControler_Copy()
     {
-        one = true;
+        firstFrame = true;
         airfoils_BackLimit = 25;
     }
 
@@ -87,9 +87,9 @@ public class WarplaneControler_Copy : MonoBehaviour
         Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Input.acceleration.y, "   "), Input.acceleration.z));
         if (start)
         {
-            if (one)
+            if (firstFrame)
             {
-                one = false;
+                firstFrame = false;
                 SetCorrectionY();
             }
 

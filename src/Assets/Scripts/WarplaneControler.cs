@@ -19,7 +19,7 @@ public class WarplaneControler:MonoBehaviour
     bool initialAccelerationYIsPositive;
     bool initialAccelerationZIsPositive;
     
-    bool one=true;
+    bool firstFrame=true;
     bool start=false;
     // When Airplane dive, changeY > 0, when upturn, changeY < 0
     float changeY;
@@ -81,9 +81,9 @@ public class WarplaneControler:MonoBehaviour
         // For calibration Accelerometer 's neutral
         if(start)
         {
-            if(one)
+            if(firstFrame)
             {
-                one=false;
+                firstFrame=false;
                 SetCorrectionY();
             }
             // For Control
