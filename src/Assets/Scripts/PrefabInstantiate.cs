@@ -9,12 +9,12 @@ public class PrefabInstantiate : MonoBehaviour
 	public virtual void Awake()
 	{
 		var transform = base.transform;
-		foreach (var gameObject in prefabs)
+		foreach (var prefab in prefabs)
 		{
-			if (gameObject)
+			if (prefab)
 			{
-				var gameObject2 = (GameObject) Instantiate(gameObject, transform.position, transform.rotation);
-				gameObject2.SetActive(false);
+				var instance = (GameObject) Instantiate(prefab, transform.position, transform.rotation);
+				instance.SetActive(false);
 			}
 		}
 	}
