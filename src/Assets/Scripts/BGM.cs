@@ -24,9 +24,9 @@ public class BGM : MonoBehaviour
 		}
 		else
 		{
-			var audioClip2 = bossBGMs[UnityEngine.Random.Range(0, bossBGMs.Length)];
-			bgmLength =  (int) audioClip2.length;
-			audio.clip = audioClip2;
+			var audioClip = bossBGMs[UnityEngine.Random.Range(0, bossBGMs.Length)];
+			bgmLength =  (int) audioClip.length;
+			audio.clip = audioClip;
 			audio.Play();
 		}
 		Invoke("Play", bgmLength + 2);
