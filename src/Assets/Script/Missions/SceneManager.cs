@@ -50,7 +50,7 @@ public class SceneManager : MonoBehaviour
     // Use this for initialization
     public virtual void Awake()
     {
-        route = routes[PlayerInformation.sceneRouteNum] as Route; 
+        route = routes[PlayerInformation.sceneRouteNum]; 
         route.gameObject.SetActive(true);
 
         if (route.startAnimation)
