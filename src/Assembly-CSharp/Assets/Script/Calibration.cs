@@ -28,8 +28,7 @@ public class Calibration : MonoBehaviour
         eaX = Mathf.Lerp(eaX, Mathf.Clamp((Input.acceleration.y -
 			 correctionY + AccelerationYIncrement()) * 1.6f *
 			 RatioY() * initialAccelerationYReverse * -1.765f + 1.765f, 0f, 3.53f), 0.5f);
-        float y = eaX;
-        transform.localScale = new Vector3(transform.localScale.x, y, transform.localScale.z);
+        transform.localScale = new Vector3(transform.localScale.x, eaX, transform.localScale.z);
     }
 
     public float AccelerationYIncrement()
