@@ -95,40 +95,34 @@ public class SlideEffect : MonoBehaviour
 				slideTensionL = Mathf.Lerp (slideTensionL, 0, 10 * Time.deltaTime / (0 + Mathf.Abs (slideTensionL)));
 			} else {
 				slideTensionL = 0;
-				float num;
 				var local2 = slideL.localPosition;
-				local2.x = num = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
+				local2.x = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
 				slideL.localPosition = local2;
 			}
 		} else {
 			slideTensionL = Mathf.Lerp (slideTensionL, 0, 10 * Time.deltaTime / (0 + Mathf.Abs (slideTensionL)));
 		}
 		if (fingerExit) {
-			float num2;
 			var local3 = slideL.position;
-			local3.x = num2 = slideL.position.x - slideTensionL * Time.deltaTime * 15 * reverse;
+			local3.x = slideL.position.x - slideTensionL * Time.deltaTime * 15 * reverse;
 			slideL.position = local3;
 			if (!(slideL.localPosition.x >= minX && slideL.localPosition.x <= maxX)) {
 				slideTensionL = 0;
-				float num3;
 				var local4 = slideL.localPosition;
-				local4.x = num3 = Mathf.Lerp (slideL.localPosition.x, Mathf.Clamp (slideL.localPosition.x, minX, maxX), Time.deltaTime * 10);
+				local4.x = Mathf.Lerp (slideL.localPosition.x, Mathf.Clamp (slideL.localPosition.x, minX, maxX), Time.deltaTime * 10);
 				slideL.localPosition = local4;
 			}
 		} else if (touchMoving) {
 			if (dontOverStep) {
-				float num4;
 				var local5 = slideL.position;
-				local5.x = num4 = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
+				local5.x = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
 				slideL.position = local5;
-				float num5;
 				var local6 = slideL.localPosition;
-				local6.x = num5 = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
+				local6.x = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
 				slideL.localPosition = local6;
 			} else {
-				float num6;
 				var local7 = slideL.position;
-				local7.x = num6 = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
+				local7.x = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
 				slideL.position = local7;
 			}
 		}
