@@ -25,8 +25,8 @@ public class MainMenuManager : MonoBehaviour
         PlayerInformation.LoadData(this);
         MissionInfo.SetMission(missions);
         if (zuoBiSwitch) ZuoBi(zuoBiLastSceneNum, zuoBiLastSceneMissionNum);
-        int num;
-        for (num = 0; num < scenes.Length; num++) { if (!stopUnlock) scenes[num].UnlockOrLock(num, this); else { break; } }
+        int sceneNum;
+        for (sceneNum = 0; sceneNum < scenes.Length; sceneNum++) { if (!stopUnlock) scenes[sceneNum].UnlockOrLock(sceneNum, this); else { break; } }
         GC.Collect();
     }
 
@@ -34,17 +34,17 @@ public class MainMenuManager : MonoBehaviour
     {
         SceneData[] sceneDatas;
         sceneDatas = PlayerInformation.sceneDatas;
-        int num;
-        int num2;
-        for (num2 = 0; num2 < lastScene; num2++)
+        int sceneMissionNum;
+        int sceneNum;
+        for (sceneNum = 0; sceneNum < lastScene; sceneNum++)
         {
-            for (num = 0; num < sceneDatas[num2].missionFinishGrade.Length; num++)
+            for (sceneMissionNum = 0; sceneMissionNum < sceneDatas[sceneNum].missionFinishGrade.Length; sceneMissionNum++)
             {
-                if (num2 == lastScene - 1 && num >= sceneDatas[num2].missionFinishGrade.Length - (sceneDatas[num2].missionFinishGrade.Length - lastSceneMission))
+                if (sceneNum == lastScene - 1 && sceneMissionNum >= sceneDatas[sceneNum].missionFinishGrade.Length - (sceneDatas[sceneNum].missionFinishGrade.Length - lastSceneMission))
                 {
                     continue;
                 }
-                PlayerInformation.SaveSceneData2(num2, num, 1, 1);
+                PlayerInformation.SaveSceneData2(sceneNum, sceneMissionNum, 1, 1);
             }
         }
     }
