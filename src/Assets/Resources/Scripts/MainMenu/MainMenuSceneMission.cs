@@ -13,7 +13,7 @@ public class MainMenuSceneMission : MonoBehaviour
 
     public GameObject lockMission;
 
-    public virtual void Unlock(int grade, string speed, int sceneNum, int sceneMissionNum)
+    public virtual void Unlock(int grade, string bestTimeText, int sceneNum, int sceneMissionNum)
     {
         openMission.SetActive(true);
         switch (grade)
@@ -35,7 +35,7 @@ public class MainMenuSceneMission : MonoBehaviour
         }
 
         if (PlayerInformation.sceneDatas[sceneNum].bestTime[sceneMissionNum] == 999.99f) bestTimeInfoUI.text = "YOUR BEST : NONE";
-        else bestTimeInfoUI.text = RuntimeServices.op_Addition("YOUR BEST : ", speed);
+        else bestTimeInfoUI.text = RuntimeServices.op_Addition("YOUR BEST : ", bestTimeText);
     }
 
     public virtual void Lock()
