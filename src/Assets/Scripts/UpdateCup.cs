@@ -29,7 +29,7 @@ public class UpdateCup : MonoBehaviour
 
 	public virtual int GetCupCount()
 	{
-		var num = 0;
+		var cupCount = 0;
 		foreach (var sceneData in PlayerInformation.sceneDatas)
 		{
 			if (!String.IsNullOrEmpty(sceneData.missionFinishGrade))
@@ -37,11 +37,11 @@ public class UpdateCup : MonoBehaviour
 				var length = Extensions.get_length(sceneData.missionFinishGrade);
 				for (var j = 0; j < length; j++)
 				{
-					if (sceneData.missionFinishGrade[j].ToString().CompareTo("3") == 0) num++;
+					if (sceneData.missionFinishGrade[j].ToString().CompareTo("3") == 0) cupCount++;
 				}
 			}
 		}
-		return num;
+		return cupCount;
 	}
 
 	public virtual void UpdateGameCenter()
