@@ -10,21 +10,20 @@ public class SceneData
     public float[] bestTime;
     public virtual void LoadData(int scNum, int missionCount)
     {
-        string loadKey = ( RuntimeServices.op_Addition("sceneData", scNum) as string );
         bestTime = new float[missionCount];
         InitializeString( scNum, missionCount );
     }
     public virtual void InitializeString(int scNum, int missionCount)
     {
-        string str1 = null;
+        string defaultGrades = null;
         for( int i = 0 ; i < missionCount ; i ++ )
         {
-            str1 = ( RuntimeServices.op_Addition( str1 , "0" ) as string );
+            defaultGrades = RuntimeServices.op_Addition( defaultGrades , "0" );
         }
-        missionFinishGrade = PlayerPrefs.GetString( ( RuntimeServices.op_Addition( "sceneData" , scNum ) as string ) , str1 );
+        missionFinishGrade = PlayerPrefs.GetString( RuntimeServices.op_Addition( "sceneData" , scNum ) , defaultGrades );
         for( int i = 0 ; i < missionCount ; i ++ )
         {
-            bestTime[i] = PlayerPrefs.GetFloat( ( RuntimeServices.op_Addition( ( RuntimeServices.op_Addition( ( RuntimeServices.op_Addition( "sceneData" , i ) as string ) , "Speed" ) as string ) , scNum ) as string ) , 999.99f );
+            bestTime[i] = PlayerPrefs.GetFloat( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "sceneData" , i ) , "Speed" ) , scNum ) , 999.99f );
         }
     }
 }
