@@ -12,10 +12,10 @@ public class FigureToString : MonoBehaviour
 
     [System.NonSerialized]
     public static Array arr = new Array();
-    public static string FigureInsertComma(int num)
+    public static string FigureInsertComma(int figure)
     {
         arr.Clear();
-        str = ((RuntimeServices.op_Addition(num, string.Empty)) as string);
+        str = RuntimeServices.op_Addition(figure, string.Empty);
         RecheckStringLength();
         return str;
     }
@@ -32,7 +32,7 @@ public class FigureToString : MonoBehaviour
         {
             for (int i = 0; i < arr.length; i++)
             {
-                str = ((RuntimeServices.op_Addition(str, RuntimeServices.op_Addition(",", arr[arr.length - (i + 1)]))) as string);
+                str = RuntimeServices.op_Addition(str, RuntimeServices.op_Addition(",", arr[arr.length - (i + 1)]));
             }
         }
     }
