@@ -158,34 +158,34 @@ public class PlayerInformation : MonoBehaviour {
 			PlayerPrefs.SetFloat(b,bestTime);
 		}
 		
-		SceneMissionInfo  m=MissionInfo.sceneMissionInfos[missionNum]; 
+		SceneMissionInfo  missionInfo=MissionInfo.sceneMissionInfos[missionNum]; 
 		tempMoney =0;
 		for(int i=0;i<=missionFinishGrade;i++){
 			
 			if(i==0 && missionFinishGrade == 0){
-				tempMoney+= m.rewards_None/5;
+				tempMoney+= missionInfo.rewards_None/5;
 			}
 			if (i==1){
 				if(loadMissionFinishGrade <1){
-					tempMoney+= m.rewards_Copper ;
+					tempMoney+= missionInfo.rewards_Copper ;
 				}else{
-					tempMoney+= (int)(m.rewards_Copper/5);
+					tempMoney+= missionInfo.rewards_Copper/5;
 				}
 			}
 					
 			if (i==2 ){
 				if(loadMissionFinishGrade <2){
-					tempMoney+= m.rewards_Silver ;
+					tempMoney+= missionInfo.rewards_Silver ;
 				}else{
-					tempMoney+= (int)(m.rewards_Silver/5);
+					tempMoney+= missionInfo.rewards_Silver/5;
 				}
 			}
 		  		
 			if (i==3) { 
 				if(loadMissionFinishGrade <3){
-					tempMoney+=  m.rewards_Gold;
+					tempMoney+=  missionInfo.rewards_Gold;
 				}else{
-					tempMoney+= (int)(m.rewards_Gold/5);
+					tempMoney+= missionInfo.rewards_Gold/5;
 				}
 			}
 		}
@@ -215,28 +215,28 @@ public class PlayerInformation : MonoBehaviour {
 		res = sceneDatas[sceneNum].missionFinishGrade;
 		loadMissionFinishGrade = int.Parse(res[sceneMissionNum].ToString());
 		
-		SceneMissionInfo  m=MissionInfo.sceneMissionInfos[missionNum]; 
+		SceneMissionInfo  missionInfo=MissionInfo.sceneMissionInfos[missionNum]; 
 		
 		
 		if(cupGrade == 1){
 			if(loadMissionFinishGrade <cupGrade){
-				return m.rewards_Copper;
+				return missionInfo.rewards_Copper;
 			}else{
-				return (int)(m.rewards_Copper/5);
+				return missionInfo.rewards_Copper/5;
 			}
 		}
 		if(cupGrade == 2){
 			if(loadMissionFinishGrade <cupGrade){
-				return m.rewards_Silver ;
+				return missionInfo.rewards_Silver ;
 			}else{
-				return (int)(m.rewards_Silver/5);
+				return missionInfo.rewards_Silver/5;
 			}
 		}
 		if(cupGrade == 3){
 			if(loadMissionFinishGrade <cupGrade){
-				return m.rewards_Gold ;
+				return missionInfo.rewards_Gold ;
 			}else{
-				return (int)(m.rewards_Gold/5);
+				return missionInfo.rewards_Gold/5;
 			}
 		}
 		return 0;
