@@ -7,10 +7,10 @@ public class MapPositionControl : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		var num = PlayerInformation.theLastMissionNum;
+		var lastMissionNum = PlayerInformation.theLastMissionNum;
 		Vector3 localPosition;
 		float x;
-		if (num > 68)
+		if (lastMissionNum > 68)
 		{
 			x = -90f;
 			localPosition = base.transform.localPosition;
@@ -19,7 +19,7 @@ public class MapPositionControl : MonoBehaviour
 		}
 		else
 		{
-			if (num > 63)
+			if (lastMissionNum > 63)
 			{
 				x = -88f;
 				localPosition = base.transform.localPosition;
@@ -28,7 +28,7 @@ public class MapPositionControl : MonoBehaviour
 			}
 			else
 			{
-				if (num > 58)
+				if (lastMissionNum > 58)
 				{
 					x = -84f;
 					localPosition = base.transform.localPosition;
@@ -37,7 +37,7 @@ public class MapPositionControl : MonoBehaviour
 				}
 				else
 				{
-					if (num > 53)
+					if (lastMissionNum > 53)
 					{
 						x = -76f;
 						localPosition = base.transform.localPosition;
@@ -46,7 +46,7 @@ public class MapPositionControl : MonoBehaviour
 					}
 					else
 					{
-						if (num > 48)
+						if (lastMissionNum > 48)
 						{
 							x = -61.7f;
 							localPosition = base.transform.localPosition;
@@ -55,7 +55,7 @@ public class MapPositionControl : MonoBehaviour
 						}
 						else
 						{
-							if (num > 44)
+							if (lastMissionNum > 44)
 							{
 								x = -58.5f;
 								localPosition = base.transform.localPosition;
@@ -64,7 +64,7 @@ public class MapPositionControl : MonoBehaviour
 							}
 							else
 							{
-								if (num > 38)
+								if (lastMissionNum > 38)
 								{
 									x = -48.5f;
 									localPosition = base.transform.localPosition;
@@ -73,7 +73,7 @@ public class MapPositionControl : MonoBehaviour
 								}
 								else
 								{
-									if (num > 33)
+									if (lastMissionNum > 33)
 									{
 										x = -41f;
 										localPosition = base.transform.localPosition;
@@ -82,7 +82,7 @@ public class MapPositionControl : MonoBehaviour
 									}
 									else
 									{
-										if (num > 28)
+										if (lastMissionNum > 28)
 										{
 											x = -33f;
 											localPosition = base.transform.localPosition;
@@ -91,7 +91,7 @@ public class MapPositionControl : MonoBehaviour
 										}
 										else
 										{
-											if (num > 23)
+											if (lastMissionNum > 23)
 											{
 												x = -29.2f;
 												localPosition = base.transform.localPosition;
@@ -100,7 +100,7 @@ public class MapPositionControl : MonoBehaviour
 											}
 											else
 											{
-												if (num > 19)
+												if (lastMissionNum > 19)
 												{
 													x = -21.6f;
 													localPosition = base.transform.localPosition;
@@ -109,7 +109,7 @@ public class MapPositionControl : MonoBehaviour
 												}
 												else
 												{
-													if (num > 13)
+													if (lastMissionNum > 13)
 													{
 														x = -18.3f;
 														localPosition = base.transform.localPosition;
@@ -118,7 +118,7 @@ public class MapPositionControl : MonoBehaviour
 													}
 													else
 													{
-														if (num > 8)
+														if (lastMissionNum > 8)
 														{
 															x = -6f;
 															localPosition = base.transform.localPosition;
@@ -127,7 +127,7 @@ public class MapPositionControl : MonoBehaviour
 														}
 														else
 														{
-															if (num > 3)
+															if (lastMissionNum > 3)
 															{
 																x = -1.8f;
 																localPosition = base.transform.localPosition;
