@@ -95,35 +95,35 @@ public class SlideEffect : MonoBehaviour
 				slideTensionL = Mathf.Lerp (slideTensionL, 0, 10 * Time.deltaTime / (0 + Mathf.Abs (slideTensionL)));
 			} else {
 				slideTensionL = 0;
-				var local2 = slideL.localPosition;
-				local2.x = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
-				slideL.localPosition = local2;
+				var localPosition = slideL.localPosition;
+				localPosition.x = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
+				slideL.localPosition = localPosition;
 			}
 		} else {
 			slideTensionL = Mathf.Lerp (slideTensionL, 0, 10 * Time.deltaTime / (0 + Mathf.Abs (slideTensionL)));
 		}
 		if (fingerExit) {
-			var local3 = slideL.position;
-			local3.x = slideL.position.x - slideTensionL * Time.deltaTime * 15 * reverse;
-			slideL.position = local3;
+			var position = slideL.position;
+			position.x = slideL.position.x - slideTensionL * Time.deltaTime * 15 * reverse;
+			slideL.position = position;
 			if (!(slideL.localPosition.x >= minX && slideL.localPosition.x <= maxX)) {
 				slideTensionL = 0;
-				var local4 = slideL.localPosition;
-				local4.x = Mathf.Lerp (slideL.localPosition.x, Mathf.Clamp (slideL.localPosition.x, minX, maxX), Time.deltaTime * 10);
-				slideL.localPosition = local4;
+				var localPosition = slideL.localPosition;
+				localPosition.x = Mathf.Lerp (slideL.localPosition.x, Mathf.Clamp (slideL.localPosition.x, minX, maxX), Time.deltaTime * 10);
+				slideL.localPosition = localPosition;
 			}
 		} else if (touchMoving) {
 			if (dontOverStep) {
-				var local5 = slideL.position;
-				local5.x = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
-				slideL.position = local5;
-				var local6 = slideL.localPosition;
-				local6.x = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
-				slideL.localPosition = local6;
+				var position = slideL.position;
+				position.x = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
+				slideL.position = position;
+				var localPosition = slideL.localPosition;
+				localPosition.x = Mathf.Clamp (slideL.localPosition.x, minX, maxX);
+				slideL.localPosition = localPosition;
 			} else {
-				var local7 = slideL.position;
-				local7.x = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
-				slideL.position = local7;
+				var position = slideL.position;
+				position.x = Mathf.Lerp (slideL.position.x, hit.point.x * reverse * slideMultiplier + slideDif, Time.deltaTime * 10);
+				slideL.position = position;
 			}
 		}
 	}
