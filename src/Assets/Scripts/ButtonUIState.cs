@@ -148,20 +148,20 @@ public class ButtonUIState : MonoBehaviour
 	/// </summary>
 	public int ClickTrueFalse()
 	{
-		int num = 0;
+		int setting = 0;
 
 		if(isTrue)
 		{
 			PlaySound(clickOutSound);
-			num = ClickFalse();
+			setting = ClickFalse();
 		}
 		else
 		{
 			PlaySound(clickOutSound);
-			num = ClickTrue();
+			setting = ClickTrue();
 		}
 		
-		return num;
+		return setting;
 	}
 
 	/// <summary>
