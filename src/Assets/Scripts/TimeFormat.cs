@@ -10,12 +10,12 @@ public class TimeFormat : MonoBehaviour {
 		string timeElapsedToString = t.ToString ("f2");
 		string ms = timeElapsedToString.Remove(0, timeElapsedToString.Length - 2);		
 		string sec = timeElapsedToString.Remove(timeElapsedToString.Length - 3);
-		int _sec =int.Parse(sec);
-		int _minute =_sec/60;
-		_sec %=60;
-		sec = _sec.ToString();
+		int seconds =int.Parse(sec);
+		int minutes =seconds/60;
+		seconds %=60;
+		sec = seconds.ToString();
 		if(sec.Length == 1)
 			sec = "0" + sec;
-		return _minute + ":" + sec+"."+ms;	
+		return minutes + ":" + sec+"."+ms;	
 	}
 }
