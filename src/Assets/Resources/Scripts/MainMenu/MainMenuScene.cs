@@ -32,18 +32,18 @@ public class MainMenuScene : MonoBehaviour
             }
         }
 
-        string missionFinishGrade2;
-        missionFinishGrade2 = PlayerInformation.sceneDatas[sceneNum].missionFinishGrade;
-        if (!string.IsNullOrEmpty(missionFinishGrade2))
+        string sceneGrades;
+        sceneGrades = PlayerInformation.sceneDatas[sceneNum].missionFinishGrade;
+        if (!string.IsNullOrEmpty(sceneGrades))
         {
             bool noFinishFlag;
             noFinishFlag = true;
             int i;
-            for (i = 0; i < missionFinishGrade2.Length; i++)
+            for (i = 0; i < sceneGrades.Length; i++)
                 if (noFinishFlag)
                 {
-                    if (UnityBuiltins.parseInt(missionFinishGrade2[i].ToString()) != 0)
-                        missions[i].Unlock(UnityBuiltins.parseInt(missionFinishGrade2[i].ToString()), TimeFormat.TimeFormatTo_mm_ss_ms(PlayerInformation.sceneDatas[sceneNum].bestTime[i]), sceneNum, i);
+                    if (UnityBuiltins.parseInt(sceneGrades[i].ToString()) != 0)
+                        missions[i].Unlock(UnityBuiltins.parseInt(sceneGrades[i].ToString()), TimeFormat.TimeFormatTo_mm_ss_ms(PlayerInformation.sceneDatas[sceneNum].bestTime[i]), sceneNum, i);
                     else
                     {
                         noFinishFlag = false;
